@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class LevelUpPopUp : MonoBehaviour
+{
+
+	public UILabel upLevelLabel;
+
+	public UIButton cancleButton;
+
+	public static void Create (int level)
+	{
+		GameObject add = Resources.Load ("Prefabs/UI/LevelUpPopUp") as GameObject;
+		GameObject ins = NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, add);
+		
+		LevelUpPopUp pop = ins.GetComponent<LevelUpPopUp> ();
+		pop.upLevelLabel.text = string.Empty + level;
+		if (SoundManager.CanPlay ()) {
+			SoundManager.Play (SoundManager.Instance.PlayerLevelUp);
+		}
+		Umeng.GA.SetUserLevel (level);
+	}
+
+	/// <summary>
+	/// The rewards are granted when the popup starts, so every Create pays out once.
+	/// </summary>
+	void Start ()
+	{
+		PlayerManager.Diamond += 2;
+		for (int i = 0; i < 2; i++) {
+			int add = BoxManager.GetBluePrintID ();
+			// Until the tutorial is over, both blueprints are forced to type 0.
+			if (!TeachPanel.IsTeachOver) {
+				add = 0;
+			}
+			BluePointManager.AddBluePrintCount ((BluePointManager.BlueType)(add), 1);
+		}
+		EnergyManager.EnergyFull ();
+		SingletonMonoBehaviour<NewUIManager>.Instance.teachPanel.CheckPlayerLevelUp (cancleButton);
+	}
+	
+	void Update ()
+	{
+	}
+
+	public void CancleButton ()
+	{
+		SoundManager.Play (SoundManager.Instance.Select);
+		SingletonMonoBehaviour<NewUIManager>.Instance.teachPanel.CheckOverReturnMainPanel ();
+		Destroy (gameObject);
+	}
+
+
+
+
+}

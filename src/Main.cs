@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Main : MonoBehaviour {
+	
+	public static void Create()
+	{
+		// isHave is only set in Start, so it turns true a frame after instantiation.
+		if ( ! isHave )
+		{
+			GameObject main = Instantiate( Resources.Load("Prefabs/Main" ) ) as GameObject;
+		}
+	}
+	static public bool isHave = false;
+
+	void Awake ()
+	{
+	
+	}
+
+	void Start () {
+		isHave = true;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+/// <summary>
+/// Places the player and the first wave of opponents on distinct start points. Used points are kept
+/// in newList for later spawns and respawns.
+/// </summary>
+public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
+{
+    public GameObject playerCreater;
+    int enemyCount = 0;
+
+    public GameObject[] enemyList = new GameObject[5];
+    public List<GameObject> startList = new List<GameObject>(6);
+
+    List<GameObject> newList = new List<GameObject>();
+
+    protected override void Awake()
+    {
+        base.Awake();
+        // Number of live opponents that Update keeps topping up to.
+        enemyCount = enemyList.Length;
+
+        // Reseeded from the clock so each round gets a different layout.
+        UnityEngine.Random.seed = (int)DateTime.Now.Ticks;
+        int index = UnityEngine.Random.Range(0, startList.Count);
+        GameObject p = startList[index];
+
+        playerCreater.transform.position = p.transform.position;
+        playerCreater.transform.rotation = p.transform.rotation;
+        if (TankController.All.Count > 0)
+        {
+            TankController.All[0].transform.position = p.transform.position;
+            TankController.All[0].transform.rotation = p.transform.rotation;
+        }
+        // Moving each used point from startList to newList keeps two tanks from sharing a start
+        // point. newList ends up holding only points that were occupied.
+        startList.Remove(p);
+        newList.Add(p);
+        p.SetActive(false);
+      
+        for (int i = 0; i < enemyList.Length; i++)
+        {
+            // If there are fewer free points than enemy prefabs, the remaining prefabs are not
+            // spawned.
+            if (startList.Count <= 0)
+            {
+                break;
+            }
+            index = UnityEngine.Random.Range(0, startList.Count);
+            GameObject point = startList[index];
+            GameObject me = Instantiate(enemyList[i], point.transform.position, point.transform.rotation) as GameObject;
+
+            startList.Remove(point);
+            newList.Add(point);
+            point.SetActive(false);
+
+        }
+    }
+
+    void Start()
+    {
+    }
+
+
+    void Update()
+    {
+        // Adds at most one opponent per frame until the count is back to enemyCount.
+        int count = PKTankAI.All.Count;
+
+        if (count < enemyCount)
+        {
+            CreateNewEnemy();
+        }
+    }
+
+    void CreateNewEnemy()
+    {
+        bool can = false;
+        GameObject p = null;
+        while (!can)
+        {
+            int index = UnityEngine.Random.Range(0, newList.Count);
+            p = newList[index];
+            // A new opponent only appears more than 20 units from the player tank.
+            if (Vector3.Distance(p.transform.position, TankController.All[0].transform.position) > 20)
+            {
+                can = true;
+            }
+        }
+      
+        int ei = UnityEngine.Random.Range(0, enemyList.Length);
+        if (p)
+        {
+            GameObject me = Instantiate(enemyList[ei], p.transform.position,p.transform.rotation) as GameObject;
+        }
+        
+    }
+
+    /// <summary>
+    /// Used for respawns. newList must be non-empty.
+    /// </summary>
+    public Transform GetRandomPoint()
+    {
+        int index = UnityEngine.Random.Range(0, newList.Count);
+        GameObject p = newList[index];
+        return p.transform;
+    }
+}

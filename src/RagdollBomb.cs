@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class RagdollBomb : MonoBehaviour {
+
+	public GameObject ragdollClone;
+
+	public static void Create(Vector3 p)
+	{
+		GameObject player = Instantiate(Resources.Load("Prefabs/RagdollBomb")) as GameObject;
+		player.transform.position = p;
+	}
+
+	// Use this for initialization
+	void Start () {
+		for(int i=0; i<5; i++)
+		{
+			GameObject clone = (GameObject)Instantiate(ragdollClone);
+			clone.transform.position = transform.position + new Vector3(Random.Range(-1f,1f),0.8f,Random.Range(-1f,1f));
+			clone.transform.eulerAngles = Random.insideUnitSphere * 360f;
+
+			Rigidbody[] _list = clone.GetComponentsInChildren<Rigidbody>();
+			for(int a=0; a<_list.Length; a++)
+			{
+				if(_list[a].name == "Bip001 Pelvis")
+				{
+					_list[a].AddForce(((clone.transform.position - transform.position).normalized
+					                  + new Vector3(0,2,0)) * 2500);
+				}
+			}
+
+			Destroy(clone,Random.Range(5f,8f));
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
