@@ -14,7 +14,7 @@ public class Main : MonoBehaviour {
 
 	void Awake ()
 	{
-	
+		DontDestroyOnLoad(gameObject);
 	}
 
 	void Start () {

@@ -22,7 +22,7 @@ public class RankingPanel : MonoBehaviour {
 		// Clears the old rows. Destroy takes effect at end of frame, so the child list keeps its
 		// count while this loop indexes it.
 		int score = GameManager.GetModelScore(mode);
-		if (mode == GameManager.GameMode.NormalMode) {
+		if (mode == GameManager.GameMode.TimeMode) {
 			titleUnit.scoreLabel.text = Localization.Get("击败敌人");
 		} else if (mode == GameManager.GameMode.EndlessMode) {
 			titleUnit.scoreLabel.text = Localization.Get("得分");
@@ -93,7 +93,7 @@ public class RankingPanel : MonoBehaviour {
 		if (lastScore == score) {
 			return PlayerPrefs.GetInt("lastRankingNO" + mode, 0);
 		}
-		if (mode == GameManager.GameMode.NormalMode) {
+		if (mode == GameManager.GameMode.TimeMode) {
 			int no = 0;
 			if (score <= 3) {
 				no = UnityEngine.Random.Range(1000, 1500);

@@ -29,6 +29,7 @@ public class TankUpGradeBarUnit : MonoBehaviour {
     public static float SpeedMax;
     public static float ScoreMax = 1000;
     public static float PKHealthMax;
+    public static int maxLevel = 5;
 
     public PartType type;
 

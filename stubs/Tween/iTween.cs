@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// One running tween. Hash keys honoured: x, y, z (the amount; turns for RotateBy), time
 /// (default 1 s), delay, easeType (easeInOutExpo, easeInOutBack, easeOutBounce, else linear),
-/// loopType (none, loop, pingPong).
+/// loopType (none, or pingPong: there and back for ever).
 /// </summary>
 public class iTween : MonoBehaviour
 {
@@ -62,10 +62,9 @@ public class iTween : MonoBehaviour
             else transform.Rotate(amount * (360f * step));
         }
         if (p < 1f) return;
-        if (loopType == "none" || type == "shake") { Destroy(this); return; }
+        if (loopType != "pingPong" || type == "shake") { Destroy(this); return; }
         runningTime = 0f;
-        if (loopType == "pingPong") reverse = !reverse;
-        else done = Ease(easeType, 0f);
+        reverse = !reverse;
     }
 
     /// <summary>Penner's easing of t in 0..1 for the names used here; linear otherwise.</summary>

@@ -32,7 +32,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float time;
-        public void Simulate(float t) { time += t; }
+        public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
     }
 
     public class Renderer : Component
@@ -49,6 +49,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Rect rect = new Rect(0, 0, 1, 1);
+        public float orthographicSize = 5f;
         public static Camera main { get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
         public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
@@ -65,9 +66,10 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public float alpha = 1f;
+        public bool blocksRaycasts = true;
     }
 
-    public class RectTransform : Component
+    public class RectTransform : Transform
     {
         public Vector2 anchoredPosition;
     }

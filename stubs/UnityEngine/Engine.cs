@@ -30,7 +30,27 @@ namespace UnityEngine
         }
         internal static void Unregister(GameObject go) { roots.Remove(go); }
         internal static IEnumerable<GameObject> Roots() { return roots.Where(go => !go.destroyed).ToArray(); }
-        internal static IEnumerable<GameObject> AllObjects() { return Roots().SelectMany(go => go.Tree()).Where(go => !go.destroyed); }
+        /// <summary>Every object in the world, roots first, each followed by its children.</summary>
+        public static IEnumerable<GameObject> AllObjects() { return Roots().SelectMany(go => go.Tree()).Where(go => !go.destroyed); }
+
+        public static string PathOf(GameObject go)
+        {
+            Transform parent = go.transform.parent;
+            return parent == null ? go.name : PathOf(parent.gameObject) + "/" + go.name;
+        }
+
+        /// <summary>The physics engine's report that a and b touched: each gets OnCollisionEnter with the other.</summary>
+        public static void Collide(GameObject a, GameObject b) { Contact("OnCollisionEnter", a, b, new Collision(b), new Collision(a)); }
+        public static void TriggerEnter(GameObject a, GameObject b) { Contact("OnTriggerEnter", a, b, b.GetComponent<Collider>(), a.GetComponent<Collider>()); }
+        public static void TriggerExit(GameObject a, GameObject b) { Contact("OnTriggerExit", a, b, b.GetComponent<Collider>(), a.GetComponent<Collider>()); }
+
+        static void Contact(string message, GameObject a, GameObject b, object toA, object toB)
+        {
+            foreach (var (target, arg) in new[] { (a, toA), (b, toB) })
+                if (target.activeInHierarchy)
+                    foreach (Component c in target.components.ToArray())
+                        if (c is MonoBehaviour && !c.destroyed) c.Call(message, arg);
+        }
 
         internal static void ScheduleDestroy(Object target, float t) { destroys.Add((target, Time.time + t)); }
         internal static void AddInvoke(MonoBehaviour target, string method, float t)

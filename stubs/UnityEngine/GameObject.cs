@@ -20,11 +20,11 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        internal GameObject(string name, bool live)
+        internal GameObject(string name, bool live, Transform transform = null)
         {
             this.name = name;
-            transform = new Transform();
-            Attach(transform);
+            this.transform = transform ?? new Transform();
+            Attach(this.transform);
             if (live) { Engine.Register(this); alive = true; }
         }
 

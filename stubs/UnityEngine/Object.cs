@@ -67,11 +67,11 @@ namespace UnityEngine
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, null, map);
-            if (!source.isAsset || source.transform.parent == null) copy.name = source.name + "(Clone)";
+            copy.name = source.name + "(Clone)";
+            foreach (var pair in map)
+                if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-            foreach (var pair in map)
-                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             Engine.Register(copy);
             copy.Activate();
             return copy;
@@ -79,7 +79,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, false);
+            var go = new GameObject(source.name, false, (Transform)Activator.CreateInstance(source.transform.GetType()));
             go.activeSelf = source.activeSelf;
             go.tag = source.tag;
             go.layer = source.layer;

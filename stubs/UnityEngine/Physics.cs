@@ -12,6 +12,7 @@ namespace UnityEngine
         Vector3 force;
 
         public void AddForce(Vector3 f) { force += f; }
+        public void Sleep() { velocity = Vector3.zero; force = Vector3.zero; }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
             Vector3 away = transform.position - explosionPosition;

@@ -1,0 +1,88 @@
+// The host: it does the engine's part that Unity would. It gives the engine stand-in the scene
+// list, creates Main, loads the menu scene and reads commands from standard input (see README).
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+    public static readonly (string name, string[] prefabs)[] Scenes =
+    {
+        ("Menu", new[] { "Prefabs/UI/MenuUIRoot", "Prefabs/Showroom" }),
+        ("level_0001", new[] { "Prefabs/PK/PKScene" }),
+        ("level_0002", new[] { "Prefabs/PK/PKScene" }),
+        ("level_0003", new[] { "Prefabs/PK/PKScene" }),
+        ("level_0004", new[] { "Prefabs/PK/PKScene" }),
+        ("level_0005", new[] { "Prefabs/PK/PKScene" }),
+    };
+
+    static void Main()
+    {
+        Engine.Scenes.AddRange(Scenes);
+        global::Main.Create();
+        Engine.LoadScene(0);
+        Engine.Frame(1f / 60f);
+        string line;
+        while ((line = Console.ReadLine()) != null && !Engine.QuitRequested)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            Console.WriteLine("> " + line.Trim());
+            try { Run(words); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException)
+            {
+                Console.WriteLine("? " + e.Message);
+            }
+        }
+        PlayerPrefs.Save();
+    }
+
+    static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "wait": Engine.Wait(float.Parse(words[1])); return;
+            case "show": Show(); return;
+            case "key": Engine.PressKey(Enum.Parse<KeyCode>(words[1])); break;
+            case "load": UnityEngine.Object.Instantiate(Resources.Load(words[1]) ?? throw new ArgumentException("no prefab " + words[1])); break;
+            case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
+            case "hit": Engine.Collide(Find(words[1]), Find(words[2])); break;
+            case "enter": Engine.TriggerEnter(Find(words[1]), Find(words[2])); break;
+            case "exit": Engine.TriggerExit(Find(words[1]), Find(words[2])); break;
+            default: throw new ArgumentException("unknown command " + words[0]);
+        }
+        Engine.Frame(1f / 60f);
+    }
+
+    static GameObject Find(string path)
+    {
+        return GameObject.Find(path) ?? throw new ArgumentException("no active object " + path);
+    }
+
+    /// <summary>A tap: the message with its argument converted to the receiver's parameter type.</summary>
+    static void Send(GameObject target, string method, string arg)
+    {
+        if (arg == null) { target.SendMessage(method); return; }
+        Type type = target.GetComponents<MonoBehaviour>()
+            .Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            .FirstOrDefault(m => m != null && m.GetParameters().Length == 1)?.GetParameters()[0].ParameterType ?? typeof(string);
+        object value = type == typeof(GameObject) ? Find(arg)
+            : typeof(Component).IsAssignableFrom(type) ? Find(arg).GetComponent(type)
+            : type.IsEnum ? Enum.Parse(type, arg) : Convert.ChangeType(arg, type);
+        target.SendMessage(method, value);
+    }
+
+    /// <summary>The screen as text: every active label and text with its object's path.</summary>
+    static void Show()
+    {
+        foreach (GameObject go in Engine.AllObjects().Where(go => go.activeInHierarchy))
+        {
+            foreach (UILabel label in go.GetComponents<UILabel>().Where(l => l.enabled))
+                Console.WriteLine(Engine.PathOf(go) + ": " + label.text);
+            foreach (UnityEngine.UI.Text text in go.GetComponents<UnityEngine.UI.Text>().Where(t => t.enabled))
+                Console.WriteLine(Engine.PathOf(go) + ": " + text.text);
+        }
+        foreach (string label in GUILayout.labels) Console.WriteLine("GUI: " + label);
+    }
+}
