@@ -7,15 +7,12 @@ using UnityEngine;
 
 static class Program
 {
+    /// <summary>The menu scene, the PK maps level_0001..level_0005 and the levels level_1001..level_1036.</summary>
     public static readonly (string name, string[] prefabs)[] Scenes =
-    {
-        ("Menu", new[] { "Prefabs/UI/MenuUIRoot", "Prefabs/Showroom" }),
-        ("level_0001", new[] { "Prefabs/PK/PKScene" }),
-        ("level_0002", new[] { "Prefabs/PK/PKScene" }),
-        ("level_0003", new[] { "Prefabs/PK/PKScene" }),
-        ("level_0004", new[] { "Prefabs/PK/PKScene" }),
-        ("level_0005", new[] { "Prefabs/PK/PKScene" }),
-    };
+        new[] { ("Menu", new[] { "Prefabs/UI/MenuUIRoot", "Prefabs/Showroom" }) }
+        .Concat(Enumerable.Range(1, 5).Select(i => ("level_000" + i, new[] { "Prefabs/PK/PKScene" })))
+        .Concat(Enumerable.Range(1, MyApplication.levelCount).Select(i => (LevelManager.GetLevelScene(i), new[] { "Prefabs/Level/LevelScene" })))
+        .ToArray();
 
     static void Main()
     {
