@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     /// <summary>The menu scene, the PK maps level_0001..level_0005 and the levels level_1001..level_1036.</summary>
     public static readonly (string name, string[] prefabs)[] Scenes =
@@ -14,12 +14,19 @@ static class Program
         .Concat(Enumerable.Range(1, MyApplication.levelCount).Select(i => (LevelManager.GetLevelScene(i), new[] { "Prefabs/Level/LevelScene" })))
         .ToArray();
 
-    static void Main()
+    /// <summary>What Unity does at the start: the scene list, Main, the first scene and a frame.</summary>
+    public static void Boot()
     {
+        Engine.Scenes.Clear();
         Engine.Scenes.AddRange(Scenes);
         global::Main.Create();
         Engine.LoadScene(0);
         Engine.Frame(1f / 60f);
+    }
+
+    static void Main()
+    {
+        Boot();
         string line;
         while ((line = Console.ReadLine()) != null && !Engine.QuitRequested)
         {

@@ -72,4 +72,23 @@ public class RulesTests : WorldTest
         Engine.Frame(0.02f);
         Assert.True(SingletonMonoBehaviour<GameManager>.Instance == null);
     }
+
+    [Fact]
+    public void LevelStartWithoutFuelOpensTheFuelPopUp()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("GameEnergy", 0);
+        EnergyManager.SetNowNextAddTime();
+        LevelManager.StartLevel(1);
+        Engine.Wait(0.1f);
+        Assert.NotNull(Object.FindObjectOfType<EnergyPopUp>());
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal(0, EnergyManager.Energy);
+
+        PlayerPrefs.SetInt("GameEnergy", 3);
+        LevelManager.StartLevel(1);
+        Engine.Wait(0.1f);
+        Assert.Equal("level_1001", Application.loadedLevelName);
+        Assert.Equal(2, EnergyManager.Energy);
+    }
 }

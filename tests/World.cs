@@ -10,10 +10,22 @@ public abstract class WorldTest : IDisposable
     protected WorldTest()
     {
         Engine.Reset();
-        Engine.Scenes.Clear();
+        Main.isHave = false;
+        NewUIManager.isHave = false;
     }
 
     public void Dispose() { Engine.Reset(); }
 
     protected static GameObject Spawn(string prefab) { return (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab)); }
+
+    /// <summary>The game's start, as the host does it, then a second for the menu to settle.</summary>
+    protected static void StartGame()
+    {
+        Program.Boot();
+        Engine.Wait(1f);
+    }
+
+    protected static T Find<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
+    protected static string Text(string path) { return Find<UILabel>(path).text; }
+    protected static void Tap(string path, string method) { GameObject.Find(path).SendMessage(method); Engine.Frame(1f / 60f); }
 }
