@@ -50,7 +50,7 @@ public static class Program
             case "show": Show(); return;
             case "key": Engine.PressKey(Enum.Parse<KeyCode>(words[1])); break;
             case "load": UnityEngine.Object.Instantiate(Resources.Load(words[1]) ?? throw new ArgumentException("no prefab " + words[1])); break;
-            case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
+            case "send": Send(FindTarget(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
             case "hit": Engine.Collide(Find(words[1]), Find(words[2])); break;
             case "enter": Engine.TriggerEnter(Find(words[1]), Find(words[2])); break;
             case "exit": Engine.TriggerExit(Find(words[1]), Find(words[2])); break;
@@ -64,17 +64,24 @@ public static class Program
         return GameObject.Find(path) ?? throw new ArgumentException("no active object " + path);
     }
 
-    /// <summary>A tap: the message with its argument converted to the receiver's parameter type.</summary>
+    /// <summary>A button's target: the object at the path, shown or hidden, as NGUI's onClick reaches it.</summary>
+    static GameObject FindTarget(string path)
+    {
+        return Engine.AllObjects().FirstOrDefault(go => Engine.PathOf(go) == path) ?? throw new ArgumentException("no object " + path);
+    }
+
+    /// <summary>A tap: the button's onClick calls the method on the target, with the argument converted
+    /// to the method's parameter type.</summary>
     static void Send(GameObject target, string method, string arg)
     {
-        if (arg == null) { target.SendMessage(method); return; }
+        if (arg == null) { Engine.Tap(target, method, null); return; }
         Type type = target.GetComponents<MonoBehaviour>()
             .Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             .FirstOrDefault(m => m != null && m.GetParameters().Length == 1)?.GetParameters()[0].ParameterType ?? typeof(string);
         object value = type == typeof(GameObject) ? Find(arg)
             : typeof(Component).IsAssignableFrom(type) ? Find(arg).GetComponent(type)
             : type.IsEnum ? Enum.Parse(type, arg) : Convert.ChangeType(arg, type);
-        target.SendMessage(method, value);
+        Engine.Tap(target, method, value);
     }
 
     /// <summary>The screen as text: every active label and text with its object's path.</summary>

@@ -1,5 +1,6 @@
 // Test helpers: each test starts from a reset world and empty prefs, like a fresh install.
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,5 +28,10 @@ public abstract class WorldTest : IDisposable
 
     protected static T Find<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
     protected static string Text(string path) { return Find<UILabel>(path).text; }
-    protected static void Tap(string path, string method) { GameObject.Find(path).SendMessage(method); Engine.Frame(1f / 60f); }
+    /// <summary>A tap as the host sends it: the method on the object at the path, shown or hidden.</summary>
+    protected static void Tap(string path, string method, object arg = null)
+    {
+        Engine.Tap(Engine.AllObjects().First(go => Engine.PathOf(go) == path), method, arg);
+        Engine.Frame(1f / 60f);
+    }
 }

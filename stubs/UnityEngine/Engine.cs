@@ -44,6 +44,20 @@ namespace UnityEngine
         public static void TriggerEnter(GameObject a, GameObject b) { Contact("OnTriggerEnter", a, b, b.GetComponent<Collider>(), a.GetComponent<Collider>()); }
         public static void TriggerExit(GameObject a, GameObject b) { Contact("OnTriggerExit", a, b, b.GetComponent<Collider>(), a.GetComponent<Collider>()); }
 
+        /// <summary>A tap on a button whose onClick calls the method on the target's components, shown or hidden
+        /// (or a static one of their classes).</summary>
+        public static void Tap(GameObject target, string method, object arg)
+        {
+            bool received = false;
+            foreach (Component c in target.components.ToArray())
+                if (c is MonoBehaviour && !c.destroyed && c.Call(method, arg)) received = true;
+            System.Reflection.MethodInfo staticMethod = received ? null : target.components
+                .Select(c => c.GetType().GetMethod(method, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static, Type.EmptyTypes))
+                .FirstOrDefault(m => m != null);
+            if (staticMethod != null) staticMethod.Invoke(null, null);
+            else if (!received) Debug.LogError("Tap " + method + " has no receiver on " + PathOf(target));
+        }
+
         static void Contact(string message, GameObject a, GameObject b, object toA, object toB)
         {
             foreach (var (target, arg) in new[] { (a, toA), (b, toB) })
