@@ -49,6 +49,7 @@ public static class Program
             case "wait": Engine.Wait(float.Parse(words[1])); return;
             case "show": Show(); return;
             case "key": Engine.PressKey(Enum.Parse<KeyCode>(words[1])); break;
+            case "background": Engine.Pause(true); Engine.Frame(1f / 60f); Engine.Pause(false); break;
             case "load": UnityEngine.Object.Instantiate(Resources.Load(words[1]) ?? throw new ArgumentException("no prefab " + words[1])); break;
             case "send": Send(FindTarget(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
             case "hit": Engine.Collide(Find(words[1]), Find(words[2])); break;

@@ -26,6 +26,16 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	public event Action onInterstitialNotFinishClosed;
 
+	/// <summary>
+	/// Back in the app: ADController decides whether an interstitial shows.
+	/// </summary>
+	void OnApplicationPause (bool paused)
+	{
+		if (!paused) {
+			ADController.BackApplicationFullScreen ();
+		}
+	}
+
 	void Update ()
 	{
 		if (showInterstitial || showEncouragedInterstitial) {

@@ -120,6 +120,7 @@ public class Gameplay : MonoBehaviour
         if (GameManager.gameMode == GameManager.GameMode.LevelMode)
         {
             NewUIManager.Instance.overPanel.Show(isWin);
+            ADController.OverFullScreen();
         }
         else
         {

@@ -44,6 +44,14 @@ namespace UnityEngine
         public static void TriggerEnter(GameObject a, GameObject b) { Contact("OnTriggerEnter", a, b, b.GetComponent<Collider>(), a.GetComponent<Collider>()); }
         public static void TriggerExit(GameObject a, GameObject b) { Contact("OnTriggerExit", a, b, b.GetComponent<Collider>(), a.GetComponent<Collider>()); }
 
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every active behaviour.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (GameObject go in AllObjects().Where(go => go.activeInHierarchy).ToArray())
+                foreach (Component c in go.components.ToArray())
+                    if (c is MonoBehaviour b && b.enabledState && !c.destroyed) c.Call("OnApplicationPause", paused);
+        }
+
         /// <summary>A tap on a button whose onClick calls the method on the target's components, shown or hidden
         /// (or a static one of their classes).</summary>
         public static void Tap(GameObject target, string method, object arg)
