@@ -273,7 +273,7 @@ namespace UnityEngine
         public static bool runInBackground { get; set; }
         public static string persistentDataPath
         {
-            get { return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TankGame"); }
+            get { return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "TankGame"); }
         }
         public static void LoadLevel(string name) { Engine.RequestLevel(name); }
         public static void LoadLevel(int index) { Engine.RequestLevel(index); }
