@@ -34,7 +34,7 @@ public static class Program
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
             try { Run(words); }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException || e is InvalidCastException)
             {
                 Console.WriteLine("? " + e.Message);
             }
@@ -81,7 +81,9 @@ public static class Program
             .FirstOrDefault(m => m != null && m.GetParameters().Length == 1)?.GetParameters()[0].ParameterType ?? typeof(string);
         object value = type == typeof(GameObject) ? Find(arg)
             : typeof(Component).IsAssignableFrom(type) ? Find(arg).GetComponent(type)
-            : type.IsEnum ? Enum.Parse(type, arg) : Convert.ChangeType(arg, type);
+            : type.IsEnum ? Enum.Parse(type, arg)
+            : type == typeof(Vector2) ? new Vector2(float.Parse(arg.Split(',')[0]), float.Parse(arg.Split(',')[1]))
+            : Convert.ChangeType(arg, type);
         Engine.Tap(target, method, value);
     }
 

@@ -28,10 +28,13 @@ public abstract class WorldTest : IDisposable
 
     protected static T Find<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
     protected static string Text(string path) { return Find<UILabel>(path).text; }
+    /// <summary>Whether the object at the path is on screen (active in the hierarchy).</summary>
+    protected static bool Shown(string path) { return GameObject.Find(path) != null; }
     /// <summary>A tap as the host sends it: the method on the object at the path, shown or hidden.</summary>
     protected static void Tap(string path, string method, object arg = null)
     {
         Engine.Tap(Engine.AllObjects().First(go => Engine.PathOf(go) == path), method, arg);
+        Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("Tap "));
         Engine.Frame(1f / 60f);
     }
 }

@@ -117,8 +117,17 @@ namespace UnityEngine
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
-            foreach (FieldInfo f in Fields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map));
+            foreach (FieldInfo f in Fields(from.GetType()))
+            {
+                object copy = CopyValue(f.GetValue(from), map);
+                if (copy != NotSerialized) f.SetValue(to, copy);
+            }
         }
+
+        /// <summary>A value Unity does not serialize: the copy keeps its own initial value.</summary>
+        static readonly object NotSerialized = new object();
+
+        static object Element(object copy) { return copy == NotSerialized ? null : copy; }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)
         {
@@ -129,16 +138,16 @@ namespace UnityEngine
                 case string _: return value;
                 case Array array:
                     var newArray = (Array)array.Clone();
-                    for (int i = 0; i < array.Length; i++) newArray.SetValue(CopyValue(array.GetValue(i), map), i);
+                    for (int i = 0; i < array.Length; i++) newArray.SetValue(Element(CopyValue(array.GetValue(i), map)), i);
                     return newArray;
                 case IList list when value.GetType().IsGenericType:
                     var newList = (IList)Activator.CreateInstance(value.GetType());
-                    foreach (object item in list) newList.Add(CopyValue(item, map));
+                    foreach (object item in list) newList.Add(Element(CopyValue(item, map)));
                     return newList;
             }
             Type type = value.GetType();
             if (type.IsValueType) return value;
-            if (!type.IsDefined(typeof(SerializableAttribute))) return null;
+            if (!type.IsDefined(typeof(SerializableAttribute))) return NotSerialized;
             object copy = Activator.CreateInstance(type, true);
             CopyFields(value, copy, map);
             return copy;

@@ -55,7 +55,7 @@ namespace UnityEngine
                 near = Math.Max(near, Math.Min(t1, t2));
                 far = Math.Min(far, Math.Max(t1, t2));
             }
-            return near > far || far < 0f ? -1f : Math.Max(near, 0f);
+            return near > far || near < 0f ? -1f : near;
         }
     }
 
@@ -69,9 +69,9 @@ namespace UnityEngine
             Vector3 m = origin - transform.TransformPoint(center);
             float r = radius * Math.Max(transform.lossyScale.x, Math.Max(transform.lossyScale.y, transform.lossyScale.z));
             float b = Vector3.Dot(m, direction), c = m.sqrMagnitude - r * r;
-            if (c > 0f && b > 0f) return -1f;
+            if (c <= 0f || b > 0f) return -1f;
             float disc = b * b - c;
-            return disc < 0f ? -1f : Math.Max(-b - (float)Math.Sqrt(disc), 0f);
+            return disc < 0f ? -1f : -b - (float)Math.Sqrt(disc);
         }
     }
 
@@ -93,7 +93,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>Tests the ray against the enabled box and sphere colliders of active objects in the mask.</summary>
+        /// <summary>Tests the ray against the enabled box and sphere colliders of active objects in the mask
+        /// (not those the ray starts inside, as in Unity).</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default(RaycastHit);
