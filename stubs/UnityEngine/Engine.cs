@@ -295,7 +295,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { LogError(e.ToString()); }
     }

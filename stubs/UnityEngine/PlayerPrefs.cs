@@ -30,14 +30,8 @@ namespace UnityEngine
             string v = Get(key, "i");
             return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
         }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, "f");
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
         public static string GetString(string key, string defaultValue = "") { return Get(key, "s") ?? defaultValue; }
         public static void SetInt(string key, int value) { values[key] = new[] { "i", value.ToString(CultureInfo.InvariantCulture) }; }
-        public static void SetFloat(string key, float value) { values[key] = new[] { "f", value.ToString("R", CultureInfo.InvariantCulture) }; }
         public static void SetString(string key, string value) { values[key] = new[] { "s", value }; }
 
         public static void Save()

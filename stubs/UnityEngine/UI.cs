@@ -23,6 +23,5 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public bool interactable = true;
     }
 }
