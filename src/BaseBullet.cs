@@ -22,7 +22,7 @@ public class BaseBullet : MonoBehaviour
     public float hitRate = 1.0f;
     public int bounces = 2;
     /// <summary>
-    /// 0 means direct damage only. Above 0, enemy, player, engineer and barrel direct hits skip
+    /// 0 means direct damage only. Above 0, enemy, player, engineer, barrel and home direct hits skip
     /// their own damage and rely on the area pass in Explode.
     /// </summary>
     public float bombRadius;
@@ -175,14 +175,6 @@ public class BaseBullet : MonoBehaviour
                     enemy.AddDamage(power, false);
                 }
 
-            }
-            for (int i = 0; i < ListedMonoBehaviour<Barrel>.All.Count; i++)
-            {
-                Barrel barrel = ListedMonoBehaviour<Barrel>.All[i];
-                if (Vector3.Distance(barrel.transform.position, pos) < bombRadius)
-                {
-                    barrel.AddDamage(power);
-                }
             }
         }
         else if (target == Target.Player)
@@ -362,7 +354,10 @@ public class BaseBullet : MonoBehaviour
             else if (collision.gameObject.CompareTag("Protection"))
             {
                 Explode();
-                collision.gameObject.GetComponent<ProtectionHome>().AddDamage(power);
+                if (bombRadius <= 0)
+                {
+                    collision.gameObject.GetComponent<ProtectionHome>().AddDamage(power);
+                }
             }else
             {
                 // Both subclasses pass false, so untagged objects do not end the shell in

@@ -20,6 +20,7 @@ public class BuyTankPopUp : MonoBehaviour
 	public void OKButton ()
 	{
 		button.BuyTank ();
+		BuyTankButton.ReFlashAll ();
 		CloseButton ();
 	}
 

@@ -96,10 +96,9 @@ public class CannonSet : MonoBehaviour {
 				if(appealEX)
 				{
 						exCheckTime+=Time.deltaTime;
-						// exCheckTime is never reset, so after the first 0.2 s the pull check runs
-						// every frame.
 						if(exCheckTime>0.2f)
 						{	
+								exCheckTime=0;
 								
 								
 								for (int i=0; i<ListedMonoBehaviour<EXTools>.All.Count; i++) {
@@ -570,16 +569,16 @@ public class CannonSet : MonoBehaviour {
 		public void AddReloadTimeLevel()
 		{
 				reloadTimeLevel++;
-				// Only the first two pickups shrink the reload time, to 0.8 and then 0.64 of the
-				// base. The third pickup only marks the upgrade full.
+				// Each of the first three pickups shrinks the reload time, to 0.8, 0.64 and then
+				// 0.512 of the base; the third also marks the upgrade full.
+				if(reloadTimeLevel<=3)
+				{
+						cannon.reloadTime*=0.8f;
+				}
 				if(reloadTimeLevel>=3)
 				{
 						reloadTimeLevel=3;
 						skillFull[15]=true;
-				}
-				else
-				{
-						cannon.reloadTime*=0.8f;
 				}
 
 		}
@@ -665,8 +664,7 @@ public class CannonSet : MonoBehaviour {
 		public void AddPassTankLevel()
 		{
 				passTankLevel++;
-				// This uses > rather than >=, so the flag is set only on the sixth pickup.
-				if(passTankLevel>5)
+				if(passTankLevel>=5)
 				{
 						passTankLevel=5;
 						skillFull[26]=true;

@@ -99,8 +99,8 @@ public class DayMissionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The first-time value is always overwritten by the random roll below; only the flag side
-	/// effect remains. Example: EndLevelUp gives 9 + [0,12), so 9 to 20.
+	/// A type's first mission asks the first-time value; later ones roll. Example: EndLevelUp gives 5
+	/// the first time, then 9 + [0,12), so 9 to 20.
 	/// </summary>
 	static public int GetMissionNeedCount (MissionType type)
 	{
@@ -108,58 +108,69 @@ public class DayMissionManager : MonoBehaviour
 		if (type == MissionType.EndLevelUp) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 5;
+			} else {
+				returnValue = 9 + Random.Range (0, 12);
 			}
-			returnValue = 9 + Random.Range (0, 12);
 		} else if (type == MissionType.AllHealthBag) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 10;
+			} else {
+				returnValue = 15 + Random.Range (0, 16);
 			}
-			returnValue = 15 + Random.Range (0, 16);
 		} else if (type == MissionType.AllTimeNoHit) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 30;
+			} else {
+				returnValue = 30 + Random.Range (0, 31);
 			}
-			returnValue = 30 + Random.Range (0, 31);
 		} else if (type == MissionType.EndDestroyEnemy) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 3;
+			} else {
+				returnValue = 3 + Random.Range (0, 3);
 			}
-			returnValue = 3 + Random.Range (0, 3);
 		} else if (type == MissionType.AllDestroyEnemyTotle) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 10;
+			} else {
+				returnValue = 15 + Random.Range (0, 16);
 			}
-			returnValue = 15 + Random.Range (0, 16);
 		} else if (type == MissionType.EndTimeLive) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 30;
+			} else {
+				returnValue = 45 + Random.Range (0, 16);
 			}
-			returnValue = 45 + Random.Range (0, 16);
 		} else if (type == MissionType.EndScore) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 2000;
+			} else {
+				returnValue = 2000 + Random.Range (0, 3001);
 			}
-			returnValue = 2000 + Random.Range (0, 3001);
 		} else if (type == MissionType.TimeDestroyEnemy) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 5;
+			} else {
+				returnValue = 8 + Random.Range (0, 8);
 			}
-			returnValue = 8 + Random.Range (0, 8);
 		} else if (type == MissionType.EndFirst) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 1;
+			} else {
+				returnValue = 1 + Random.Range (0, 3);
 			}
-			returnValue = 1 + Random.Range (0, 3);
 		} else if (type == MissionType.TimeFirst) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 1;
+			} else {
+				returnValue = 1 + Random.Range (0, 3);
 			}
-			returnValue = 1 + Random.Range (0, 3);
 		} else if (type == MissionType.AllRunWayTotle) {
 			if (CheckIsFirstMission (type)) {
 				returnValue = 1000;
+			} else {
+				returnValue = 2000 + Random.Range (0, 1001);
 			}
-			returnValue = 2000 + Random.Range (0, 1001);
 		}
 		
 		return returnValue;

@@ -78,7 +78,7 @@ public class EXManager : SingletonMonoBehaviour<EXManager>
 		for (int i = 0; i < count; i ++)
 		{
 			GameObject crown = Instantiate(crownPrefab) as GameObject;
-        	crown.transform.position = position+new Vector3(Random.Range(-1,1),0,Random.Range(-1,1));
+        	crown.transform.position = position+new Vector3(Random.Range(-1f,1f),0,Random.Range(-1f,1f));
 		}
 	}
 

@@ -93,7 +93,7 @@ public class GameTargetCamera : MonoBehaviour {
     public static float CheckOverMovie() {
         if (winCamera) {
             winCamera.StartMovie();
-            return winCamera.overTime;
+            return winCamera.overTime + 1.5f;
         }
         for (int i = 0; i < EnemyAI.All.Count; i++) {
             EnemyAI enemy = EnemyAI.All[i];

@@ -38,6 +38,11 @@ public class Gameplay : MonoBehaviour
         {
             // A level scene started on its own gets its menu root (over and movie panels).
             NewUIManager.CreateGameTest();
+            // A start and a replay both begin here, so the level's pickups count from 0.
+            PlayerManager.levelMoney = 0;
+            PlayerManager.boxMoney = 0;
+            PlayerManager.levelBluePrint = 0;
+            PlayerManager.levelDiamond = 0;
         }
         if (playerCreater)
         {

@@ -54,10 +54,6 @@ public static class LevelManager
 		}
 
 		PlayerManager.LevelSelect = levelID;
-		PlayerManager.levelMoney = 0;
-		PlayerManager.boxMoney = 0;
-		PlayerManager.levelBluePrint = 0;
-		PlayerManager.levelDiamond = 0;
 
 		NewUIManager manager = SingletonMonoBehaviour<NewUIManager>.Instance;
 		Object.DontDestroyOnLoad (manager.gameObject);

@@ -83,7 +83,7 @@ public class NewOverPanel : MonoBehaviour {
 		winAddMoneyLabel.text = temp;
 
 		int money = PlayerManager.levelMoney;
-		int addMoney = (int)(per * 0.011f * money);
+		int addMoney = (int)(per * 0.01f * money);
 		money += addMoney;
 
 		PlayerManager.AddMoney (addMoney);
@@ -108,7 +108,7 @@ public class NewOverPanel : MonoBehaviour {
 				ex_get = (int)(ex_get * 0.1f);
 			}
 
-			money_get = (int)((1 + per * 0.011f) * money_get);
+			money_get = (int)((1 + per * 0.01f) * money_get);
 
 			bool isLevelUp = false;
 

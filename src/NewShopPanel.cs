@@ -214,14 +214,12 @@ public class NewShopPanel : MonoBehaviour {
         { 
                 if (videoKind == 1) {
 			int addDiamond = ADController.GetFreeSkillPoint();
-		    addDiamond = Random.Range (2,6);
 			PlayerManager.Diamond += addDiamond;
 			WarningPopUp.Create(string.Format(Localization.Get("恭喜获得{0}颗钻石"), addDiamond));
 			Umeng.Analytics.Event("FreeVideo","GetDiamond");
                 }
                 if (videoKind == 2) {
 			int addMoney = ADController.GetFreeMoney();
-		    addMoney = Random.Range (100,301);
 			PlayerManager.AddMoney(addMoney);
 			WarningPopUp.Create(string.Format(Localization.Get("恭喜获得{0}金钱"), addMoney));
 			Umeng.Analytics.Event("FreeVideo","GetMoney");

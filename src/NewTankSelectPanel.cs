@@ -96,6 +96,7 @@ public class NewTankSelectPanel : MonoBehaviour
         // IDs.
         int temp = PlayerManager.TankID;
         centerOnChild.CenterOn(grid.GetChildList()[temp]);
+        lastButton = grid.GetChildList()[temp].GetComponent<NewSelectTankButton>();
 
         ReflashUI(temp);
         // Subscribed only after the first CenterOn, so the initial centring does not go through

@@ -62,6 +62,7 @@ public class NewTankUpGradePanel : MonoBehaviour
     {
         // Centres the part still waiting if there is one, otherwise the part with the best next
         // score.
+        selectTankID = PlayerManager.TankID;
         int bestPart = FindIsWaitPart();
         centerOnChild.onCenter += OnCenter;
         centerOnChild.CenterOn(grid.GetChildList()[bestPart]);
@@ -382,6 +383,7 @@ public class NewTankUpGradePanel : MonoBehaviour
 
     public bool IsAnyPartWait()
     {
+        selectTankID = PlayerManager.TankID;
         bool isWait = false;
         for (int i = 0; i < 4; i++)
         {

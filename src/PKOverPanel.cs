@@ -26,8 +26,8 @@ public class PKOverPanel : MonoBehaviour
 	public PKUIWarningPanel warningPanel;
 
 	/// <summary>
-	/// Static, so it keeps counting across rounds; it is never reset here, so once the threshold is
-	/// reached the rating prompt is offered after every round.
+	/// Static, so it keeps counting across rounds; it restarts at 0 when the rating prompt shows, so
+	/// the prompt is offered every "OverRateTime" rounds.
 	/// </summary>
 	public static int rateTime = 0;
 
@@ -98,6 +98,7 @@ public class PKOverPanel : MonoBehaviour
 		rateTime++;
 		if (rateTime >= showTime) {
 			pkRatePanel.Show ();
+			rateTime = 0;
 		}
 
 		if (AdManager.Instance) {
@@ -130,6 +131,7 @@ public class PKOverPanel : MonoBehaviour
 			} else if (pkScorePane.myNO == 3) {
 				addMoney = 10;
 			}
+			addMoney += 50;
 		} else if (GameManager.gameMode == GameManager.GameMode.EndlessMode) {
 			firstScoreTitle.text = Localization.Get ("得分");
 			secontScoreTitle.text = Localization.Get ("等级");
@@ -177,8 +179,6 @@ public class PKOverPanel : MonoBehaviour
 		myScore.text = "" + (PlayerEXPane.Instance.GetModeShowScore ());
 		mySecondScore.text = "" + PlayerEXPane.Instance.GetModeSecondScore ();
 
-		// In time mode the label can show a 50-coin finishing bonus that is not in addMoney, so
-		// only the rank reward (50/30/10) is paid here.
 		moneyLabel.text = "金币+" + addMoney;
 		PlayerManager.AddMoney (addMoney);
 
@@ -315,17 +315,12 @@ public class PKOverPanel : MonoBehaviour
 	{
 		if (videoKind == 1) {
 			int freeDiamond = ADController.GetFreeSkillPoint ();
-			// The value from ADController is overwritten, so the reward is always 2–5 diamonds
-			// (the upper bound of Random.Range with ints is excluded).
-			freeDiamond = Random.Range (2, 6);
 			PlayerManager.Diamond += freeDiamond;
 			warningPanel.Show (string.Format (Localization.Get ("恭喜获得{0}颗钻石"), freeDiamond));
 		}
 
 		if (videoKind == 2) {
 			int freeMoney = ADController.GetFreeMoney ();
-			// Likewise, always 100–300 coins.
-			freeMoney = Random.Range (100, 301);
 			PlayerManager.AddMoney (freeMoney);
 			warningPanel.Show (string.Format (Localization.Get ("恭喜获得{0}金钱"), freeMoney));
 		}

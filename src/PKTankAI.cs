@@ -375,11 +375,13 @@ public class PKTankAI : ListedMonoBehaviour<PKTankAI>
         if (GameManager.gameMode == GameManager.GameMode.EndlessMode)
         {
             // The skill count comes from a band picked by player level. Integer Range excludes the
-            // end, so levels up to 5 give 1–9 skills and level 12 gives 10–14.
+            // end, so levels up to 5 give 1–4 skills and level 12 gives 10–14.
             int end = 10;
             int begin = 1;
             if (PlayerEXPane.Instance.playerLevel <= 5)
             {
+                begin = 1;
+                end = 5;
             }
             else if (PlayerEXPane.Instance.playerLevel <= 10)
             {

@@ -11,13 +11,6 @@ public class BattleTests : WorldTest
         Mortar = "Prefabs/Battle/Bullets/MortarBomb", Over = Menu + "OverPanel/", Level = "LevelScene/GameCanvas",
         EnemyShell = "Prefabs/Level/EnemyBullet";
 
-    public BattleTests()
-    {
-        GameManager.gameMode = GameManager.GameMode.LevelMode;
-        NewUIManager.firstSelectPage = NewUIManager.PageType.TankShow;
-        GameTargetCamera.winCamera = null;
-    }
-
     static TankController Player { get { return TankController.All[0]; } }
     static T[] Live<T>() where T : Component { return Engine.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray(); }
     static string UIText(string path) { return Find<Text>(path).text; }
@@ -166,8 +159,29 @@ public class BattleTests : WorldTest
         Assert.Equal(("击败敌人", "Player", "1"), (UIText(Canvas + "PKOverPanel/FirstTitle"), UIText(Canvas + "PKOverPanel/Name1"), UIText(Canvas + "PKOverPanel/Score1")));
         Assert.Equal(("1", "1"), (UIText(Canvas + "PKOverPanel/My/No"), UIText(Canvas + "PKOverPanel/My/Score")));
         Assert.Equal("完成比赛 金币+50       排名奖励 金币+50", UIText(Canvas + "PKOverPanel/Money"));
-        Assert.Equal((money + 50, 1), (PlayerManager.Money, GameManager.GetModelScore(GameManager.GameMode.TimeMode)));
+        Assert.Equal((money + 100, 1), (PlayerManager.Money, GameManager.GetModelScore(GameManager.GameMode.TimeMode)));
         Assert.Equal(1, PlayerPrefs.GetInt("TodayMissionCountTimeFirst"));
+    }
+
+    [Fact]
+    public void ResultsAskForARatingEveryOverRateTimeRoundsAndPayTheShownVideoReward()
+    {
+        StartPK("TimePKButton");
+        HLInterface hl = AdManager.Instance.m_hlInterface;
+        hl.market_reviwed_status = hl.comment_ctrl_switch = 1;
+        PKOverPanel over = Find<PKOverPanel>(Canvas + "PKOverPanel");
+        bool[] prompts = Enumerable.Range(0, 3).Select(round =>
+        {
+            over.Show();
+            Engine.Wait(1f);
+            bool shown = Shown(Canvas + "PKRatePanel");
+            Tap(Canvas + "PKRatePanel", "CloseButton");
+            return shown;
+        }).ToArray();
+        Assert.Equal(new[] { false, true, false }, prompts);
+        int money = PlayerManager.Money;
+        Tap(Canvas + "PKOverPanel", "FreeMoneyButton");
+        Assert.Equal(("恭喜获得100金钱", money + 100), (UIText(Canvas + "PKUIWarningPanel/Text"), PlayerManager.Money));
     }
 
     [Fact]
@@ -239,13 +253,21 @@ public class BattleTests : WorldTest
         StartPK("TimePKButton");
         Tap(Canvas + "PKSkillPane", "SkillButton1");
         foreach (int id in Enumerable.Range(0, 29).Where(id => id < 6 || id > 8))
-            for (int i = 0; i < 6; i++) Player.cannonSet.AddSkill(id);
+            for (int i = 0; i < 5; i++) Player.cannonSet.AddSkill(id);
         Cannon cannon = Player.cannon;
         Assert.Equal((5, 910f), (cannon.maxShootsInRow, cannon.bulletSpeed));
-        Assert.Equal(0.64f, cannon.reloadTime, 4);
+        Assert.Equal(0.512f, cannon.reloadTime, 4);
         Collect(EXTools.EXType.EX, 10, Player);
         Assert.Equal(new[] { "skill_6", "skill_7", "skill_8" },
             Find<PKSkillPane>(Canvas + "PKSkillPane").buttonImage.Select(i => i.sprite.name).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void EndlessOpponentsOfALevelOnePlayerStartWithOneToFourSkills()
+    {
+        GameManager.SaveModelScore(30, GameManager.GameMode.TimeMode);
+        StartPK("EndlessPKButton");
+        Assert.All(PKTankAI.All, ai => Assert.InRange(ai.GetModeSecondScore(), 1, 4));
     }
 
     [Fact]
@@ -293,6 +315,26 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
+    public void AnAreaShellDamagesABarrelAndAHomeOnce()
+    {
+        StartLevel("Prefabs/Level/Barrel", "Prefabs/Level/ProtectionHome");
+        Tap(Level, "StartButton");
+        Barrel barrel = Barrel.All[0];
+        barrel.lifes = 3f;
+        ProtectionHome home = ProtectionHome.All[0];
+        foreach (Component target in new Component[] { barrel, home })
+        {
+            BaseBullet shell = Spawn(EnemyShell).GetComponent<BaseBullet>();
+            shell.bombRadius = 1f;
+            shell.transform.position = target.transform.position;
+            shell.StartMove(BaseBullet.Target.Enemy, 2f);
+            Engine.Collide(shell.gameObject, target.gameObject);
+            Engine.Frame(1f / 60f);
+        }
+        Assert.Equal((1f, 8f), (barrel.lifes, home.lifes));
+    }
+
+    [Fact]
     public void HostagesSavedThenTheHelicopterWinALevelWhileEnemiesRemain()
     {
         StartLevel("Prefabs/Level/Hostage", "Prefabs/Level/HostageHelicopter");
@@ -321,7 +363,7 @@ public class BattleTests : WorldTest
         Tap(Level, "StartButton");
         foreach (EngineerTarPoint point in Live<EngineerTarPoint>()) point.fixTotalTime = 1f;
         Engine.TriggerEnter(GameObject.Find("EngineerPoint(Clone)"), Player.gameObject);
-        Engine.Wait(24f);
+        Engine.Wait(25.5f);
         Assert.Equal("胜利", Text(Over + "WinPane/Title"));
     }
 

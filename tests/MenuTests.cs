@@ -10,18 +10,6 @@ public class MenuTests : WorldTest
     const string Root = "MenuUIRoot/", Show = Root + "TankShowPanel", Select = Root + "TankSelectPanel",
         UpGrade = Root + "TankUpGradePanel", Shop = Root + "ShopPanel", Boxes = Shop + "/BluePrintPage/";
 
-    public MenuTests()
-    {
-        NewUIManager.firstSelectPage = NewUIManager.PageType.TankShow;
-        GameManager.gameMode = GameManager.GameMode.LevelMode;
-        ADController.freeMoneyTime = ADController.freeSkillPointTime = 10000f;
-        ADController.overTime = ADController.BackApplicationCD = 0f;
-        NewShopPanel.videoKind = 0;
-        WebPopUp.haveShow = false;
-        ControllerButton.isMove = false;
-        GameTargetCamera.winCamera = null;
-    }
-
     static int Now { get { return EnergyManager.GetCurrentSec(); } }
     static string ShopTab() { return new[] { "MoneyPage", "DiamondPage", "BluePrintPage" }.Single(p => Shown(Shop + "/" + p)); }
     static int Cards() { return Enumerable.Range(0, 6).Sum(i => BluePointManager.GetBluePrintCount((BluePointManager.BlueType)i)); }
@@ -189,9 +177,7 @@ public class MenuTests : WorldTest
         Assert.Equal(("100", "免费"), (Text(Shop + "/MoneyPage/FreeMoneyButton/CountLabel"), Text(Shop + "/MoneyPage/FreeMoneyButton/TimeLabel")));
         Assert.True(Shown(Shop + "/Tabs/MoneyTab/Select/FreeMark"));
         Tap(Shop, "FreeMoneyButton");
-        int gain = PlayerManager.Money - 1000;
-        Assert.InRange(gain, 100, 300);
-        Assert.Equal("恭喜获得" + gain + "金钱", Warning());
+        Assert.Equal(("恭喜获得100金钱", 1100), (Warning(), PlayerManager.Money));
         Assert.EndsWith("后免费", Text(Shop + "/MoneyPage/FreeMoneyButton/TimeLabel"));
         Assert.False(Shown(Shop + "/Tabs/MoneyTab/Select/FreeMark"));
         Tap(Shop + "/Tabs/DiamondTab", "TouchButton");
@@ -205,7 +191,7 @@ public class MenuTests : WorldTest
         Tap(Root + "FakeShopPanel", "DiamondButton");
         Assert.Equal(("领取成功", "04m59s"), (Warning(), Text(Root + "FakeShopPanel/MoneyButton/Label")));
         Tap(Root + "FakeShopPanel", "MoneyButton");
-        Assert.Equal((1000 + gain + 10, 371), (PlayerManager.Money, PlayerManager.Diamond));
+        Assert.Equal((1110, 371), (PlayerManager.Money, PlayerManager.Diamond));
     }
 
     [Fact]
@@ -337,20 +323,21 @@ public class MenuTests : WorldTest
     public void M15_OldShopMarksPricesAndBuysThroughTheConfirmPopUp()
     {
         StartGame();
+        PlayerManager.Money = 8000;
         Spawn("Prefabs/UI/OldShop");
         Engine.Frame(1f / 60f);
         const string O = "OldShop(Clone)/";
-        var price = Find<UnityEngine.UI.Text>(O + "Tanks/Tank1/Pay/Text");
-        Assert.Equal(("3000", Color.red), (price.text, price.color));
+        var price = Find<UnityEngine.UI.Text>(O + "Tanks/Tank2/Pay/Text");
+        Assert.Equal(("6000", Color.white), (price.text, price.color));
         Assert.True(Shown(O + "Tanks/Tank0/Get") && Shown(O + "Tanks/Tank0/Select") && !Shown(O + "Tanks/Tank1/Select"));
-        Tap(O + "Tanks/Tank1", "CheckButton");
-        Assert.False(Shown(O + "BuyTankPopUp"));
-        PlayerManager.Money = 4000;
         Tap(O + "Tanks/Tank1", "CheckButton");
         Assert.Equal("3000", Find<UnityEngine.UI.Text>(O + "BuyTankPopUp/PayText").text);
         Tap(O + "BuyTankPopUp", "OKButton");
-        Assert.Equal((1000, 1, true), (PlayerManager.Money, PlayerManager.TankID, PlayerManager.IsTankHave(1)));
+        Assert.Equal((5000, 1, true), (PlayerManager.Money, PlayerManager.TankID, PlayerManager.IsTankHave(1)));
         Assert.True(Shown(O + "Tanks/Tank1/Get") && Shown(O + "Tanks/Tank1/Select") && !Shown(O + "BuyTankPopUp"));
+        Assert.Equal(Color.red, price.color);
+        Tap(O + "Tanks/Tank2", "CheckButton");
+        Assert.False(Shown(O + "BuyTankPopUp"));
         Tap(O + "Tanks/Tank0", "CheckButton");
         Assert.True(PlayerManager.TankID == 0 && !Shown(O + "Tanks/Tank1/Select"));
     }
@@ -363,11 +350,7 @@ public class MenuTests : WorldTest
         Tap(Show, "LevelButton");
         Engine.Wait(0.2f);
         Tap(Root + "LevelPanel/Grid/LevelButton(Clone)", "TouchButton");
-        Engine.Wait(3f);
-        Gameplay play = Engine.AllObjects().Select(go => go.GetComponent<Gameplay>()).First(g => g && g.missionPanel && g.missionPanel.activeSelf);
-        Tap(Engine.PathOf(play.gameObject), "StartButton");
-        play.SetGameOver(true, 0f);
-        Engine.Wait(5f);
+        WinTheLevel();
         Assert.Equal(("250", "25"), (Text(Root + "OverPanel/WinPane/MoneyLabel"), Text(Root + "OverPanel/WinPane/EXLabel")));
         Assert.Equal((1250, 105, 1), (PlayerManager.Money, PlayerManager.PlayerEX, PlayerManager.LevelPassed));
         Assert.True(Shown(Root + "LevelUpPopUp(Clone)"));
@@ -375,6 +358,36 @@ public class MenuTests : WorldTest
         Tap(Root + "OverPanel", "NextButton");
         Engine.Wait(0.5f);
         Assert.Equal(("Menu", "第一战区"), (Application.loadedLevelName, Text(Root + "LevelPanel/TitleLabel")));
+    }
+
+    /// <summary>The level's opening, its mission panel's start, then a win and the results.</summary>
+    static void WinTheLevel()
+    {
+        Engine.Wait(3f);
+        Gameplay play = Engine.AllObjects().Select(go => go.GetComponent<Gameplay>()).First(g => g && g.missionPanel && g.missionPanel.activeSelf);
+        Tap(Engine.PathOf(play.gameObject), "StartButton");
+        play.SetGameOver(true, 0f);
+        Engine.Wait(5f);
+    }
+
+    [Fact]
+    public void BlueprintBonusIsItsPercentAndAReplayCountsItsPickupsFromZero()
+    {
+        BluePointManager.SetBluePrintLevel(BluePointManager.BlueType.Money, 5);
+        StartGame();
+        Tap(Show, "LevelButton");
+        Engine.Wait(0.2f);
+        Tap(Root + "LevelPanel/Grid/LevelButton(Clone)", "TouchButton");
+        Engine.Wait(1f);
+        PlayerManager.levelMoney = 40;
+        PlayerManager.boxMoney = 1;
+        WinTheLevel();
+        Assert.Equal(("375", "60", "x1"), (Text(Root + "OverPanel/WinPane/MoneyLabel"), Text(Root + "OverPanel/WinPane/WinMoneyLabel"), Text(Root + "OverPanel/Get/MoneyLabel")));
+        int money = PlayerManager.Money;
+        Tap(Root + "OverPanel", "ReplayButton");
+        WinTheLevel();
+        Assert.Equal(("37", "0", "x0"), (Text(Root + "OverPanel/WinPane/MoneyLabel"), Text(Root + "OverPanel/WinPane/WinMoneyLabel"), Text(Root + "OverPanel/Get/MoneyLabel")));
+        Assert.Equal(money + 37, PlayerManager.Money);
     }
 
     [Fact]
@@ -561,6 +574,34 @@ public class MenuTests : WorldTest
         Engine.Tap(buttons[1].gameObject, "TouchButton", null);
         Engine.Wait(0.2f);
         Assert.Equal("level_1002", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TankSelectShowsATankCentredAgainAfterThePanelReopens()
+    {
+        StartGame();
+        Tap(Show, "TankSelectButton");
+        Engine.Wait(0.5f);
+        UICenterOnChild view = Find<UICenterOnChild>(Select + "/ScrollView");
+        view.CenterOn(Find<Transform>(Select + "/ScrollView/Grid/Tank1"));
+        Tap("MenuUIRoot", "BackButton");
+        Tap(Show, "TankSelectButton");
+        Engine.Wait(0.5f);
+        Assert.Equal("攻击类型:直线导弹", Text(Select + "/Info/ShootTypeLabel"));
+        view.CenterOn(Find<Transform>(Select + "/ScrollView/Grid/Tank1"));
+        Assert.Equal("攻击类型:反弹导弹", Text(Select + "/Info/ShootTypeLabel"));
+    }
+
+    [Fact]
+    public void UpgradeMarkAndPanelFollowTheEquippedTanksWaitingPart()
+    {
+        PlayerManager.TankID = 1;
+        PlayerManager.SetTankPartLevelWait(1, TankUpGradeBarUnit.PartType.ShootRate, 0, Now + 60);
+        StartGame();
+        Assert.False(Shown(Show + "/Buttons/TankUpGradeButton/UpGradeMark"));
+        Tap(Show, "TankUpGradeButton");
+        Engine.Wait(0.5f);
+        Assert.Equal("炮管", Text(UpGrade + "/LeftPane/PartLabel"));
     }
 
     [Fact]

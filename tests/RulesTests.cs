@@ -1,4 +1,4 @@
-// The rules the jobs rest on: player level from EX, part waits, firepower, and the list and
+// The rules the jobs rest on: player level from EX, daily mission counts, part waits, firepower, and the list and
 // singleton bases as the battle classes use them.
 using UnityEngine;
 using Xunit;
@@ -48,6 +48,13 @@ public class RulesTests : WorldTest
             + data.GetUpGradeValue(2, 3, 1, TankUpGradeBarUnit.ValueType.Score);
         Assert.Equal((int)expected, PlayerManager.GetCurrentScore());
         Assert.Equal(2, PlayerManager.GetTankPartLevel(2, 1));
+    }
+
+    [Fact]
+    public void AMissionTypeAsksItsFirstTimeCountOnceThenRolls()
+    {
+        Assert.Equal(5, DayMissionManager.GetMissionNeedCount(DayMissionManager.MissionType.EndLevelUp));
+        Assert.InRange(DayMissionManager.GetMissionNeedCount(DayMissionManager.MissionType.EndLevelUp), 9, 20);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// Test helpers: each test starts from a reset world and empty prefs, like a fresh install.
+// Test helpers: each test starts from a reset world, empty prefs and the statics' first values,
+// like a fresh install.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -13,6 +14,15 @@ public abstract class WorldTest : IDisposable
         Engine.Reset();
         Main.isHave = false;
         NewUIManager.isHave = false;
+        NewUIManager.firstSelectPage = NewUIManager.PageType.TankShow;
+        GameManager.gameMode = GameManager.GameMode.LevelMode;
+        ADController.freeMoneyTime = ADController.freeSkillPointTime = 10000f;
+        ADController.overTime = ADController.BackApplicationCD = 0f;
+        NewShopPanel.videoKind = 0;
+        PKOverPanel.rateTime = 0;
+        WebPopUp.haveShow = false;
+        ControllerButton.isMove = false;
+        GameTargetCamera.winCamera = null;
     }
 
     public void Dispose() { Engine.Reset(); }
