@@ -7,11 +7,21 @@ using UnityEngine;
 
 public static class Program
 {
+    /// <summary>A level's mission and its objects, in turn: enemies only, hostages, engineers, a target.</summary>
+    static readonly string[][] Missions =
+    {
+        new[] { "Missions/Enemies" },
+        new[] { "Missions/Hostages", "Hostage", "HostageHelicopter" },
+        new[] { "Missions/Engineers", "EngineerPoint" },
+        new[] { "Missions/Target", "TargetPath" },
+    };
+
     /// <summary>The menu scene, the PK maps level_0001..level_0005 and the levels level_1001..level_1036.</summary>
     public static readonly (string name, string[] prefabs)[] Scenes =
         new[] { ("Menu", new[] { "Prefabs/UI/MenuUIRoot", "Prefabs/Showroom" }) }
         .Concat(Enumerable.Range(1, 5).Select(i => ("level_000" + i, new[] { "Prefabs/PK/PKScene" })))
-        .Concat(Enumerable.Range(1, MyApplication.levelCount).Select(i => (LevelManager.GetLevelScene(i), new[] { "Prefabs/Level/LevelScene" })))
+        .Concat(Enumerable.Range(1, MyApplication.levelCount).Select(i => (LevelManager.GetLevelScene(i),
+            new[] { "LevelScene" }.Concat(Missions[(i - 1) % Missions.Length]).Select(p => "Prefabs/Level/" + p).ToArray())))
         .ToArray();
 
     /// <summary>What Unity does at the start: the scene list, Main, the first scene and a frame.</summary>

@@ -85,6 +85,8 @@ public class EnemyAI : ListedMonoBehaviour<EnemyAI> {
         if (blackType == GroundBlack.BlackType.HumanSack) {
             HumanBlood.Create(p);
         }
+        // The player gets EX as for a level-1 PK kill, so the level's score counts its kills.
+        PlayerEXPane.Instance.AddEX(5);
         TankController player = TankController.All[0];
         float heal = BluePointManager.GetDestroyHealth();
         if (heal > 0) {

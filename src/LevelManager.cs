@@ -63,11 +63,14 @@ public static class LevelManager
 	}
 
 	/// <summary>
-	/// Back to the menu scene, whose fresh menu root opens at NewUIManager.firstSelectPage.
+	/// Back to the menu scene, whose fresh menu root opens at NewUIManager.firstSelectPage. A level
+	/// keeps the old menu root, a PK scene does not.
 	/// </summary>
 	public static void StartMenu ()
 	{
-		SingletonMonoBehaviour<NewUIManager>.Instance.ToDestroy ();
+		if (SingletonMonoBehaviour<NewUIManager>.Instance) {
+			SingletonMonoBehaviour<NewUIManager>.Instance.ToDestroy ();
+		}
 		Application.LoadLevel (menuScene);
 	}
 }

@@ -40,6 +40,7 @@ public class NewTankShowPanel : MonoBehaviour
     void OnEnable()
     {
         Invoke("CheckTeach", 0.01f);
+        WebPopUp.Create();
 
         // Opening this screen always resets the mode to timed; the level buttons switch it to
         // level mode before opening their panels.

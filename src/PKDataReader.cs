@@ -20,6 +20,7 @@ public class PKDataReader : SingletonMonoBehaviour<PKDataReader>
 
 		ReadRankingTimeData();
 		ReadRankingEndlessData();
+		ReadRankingCrownData();
 
 		ReadAINameData();
 	}
@@ -48,6 +49,17 @@ public class PKDataReader : SingletonMonoBehaviour<PKDataReader>
 			string[] datas = lineDatas[i].Split(';');
 			PlayerPrefs.SetInt("Ranking"+GameManager.GameMode.EndlessMode+i,int.Parse(datas[0]));
 			PlayerPrefs.SetString("RankingName"+GameManager.GameMode.EndlessMode+i,datas[1]);
+		}
+	}
+	void ReadRankingCrownData()
+	{
+		string s = Resources.Load("Data/RankingCrown").ToString();
+		string[] lineDatas = s.Split('\n');
+		for(int i = 0;i < lineDatas.Length;i++)
+		{
+			string[] datas = lineDatas[i].Split(';');
+			PlayerPrefs.SetInt("Ranking"+GameManager.GameMode.CrownMode+i,int.Parse(datas[0]));
+			PlayerPrefs.SetString("RankingName"+GameManager.GameMode.CrownMode+i,datas[1]);
 		}
 	}
 	void ReadAINameData()

@@ -338,6 +338,15 @@ public class PKOverPanel : MonoBehaviour
 
 
 
+	public void MenuButton()
+	{
+		NewUIManager.firstSelectPage = NewUIManager.PageType.TankShow;
+		LevelManager.StartMenu ();
+		if (SoundManager.CanPlay ()) {
+			SoundManager.Play(SingletonMonoBehaviour<SoundManager>.Instance.Select);
+		}
+	}
+
 	public void FreeMoneyButton()
 	{
 		// The button hides even when ShowVideo refuses, so one click uses up the offer for this

@@ -27,14 +27,16 @@ public class BattleTests : WorldTest
         Engine.Wait(0.2f);
     }
 
-    /// <summary>Level 1 from the level list, the mission objects in its scene, the opening movie.</summary>
-    static void StartLevel(params string[] missionPrefabs)
+    /// <summary>A level from the level list (played anyway when firepower is short), then the opening movie.
+    /// Levels take their missions in turn: 1 enemies, 2 hostages, 3 engineers, 4 a target.</summary>
+    static void StartLevel(int level = 1)
     {
+        PlayerManager.LevelPassed = level - 1;
         StartGame();
         Tap(Menu + "TankShowPanel", "LevelButton");
         Engine.Wait(0.2f);
-        Tap(Menu + "LevelPanel/Grid/LevelButton(Clone)", "TouchButton");
-        foreach (string prefab in missionPrefabs) Spawn(prefab);
+        Engine.Tap(NewUIManager.Instance.levelPanel.buttonList[level - 1].gameObject, "TouchButton", null);
+        if (Shown(Menu + "ScoreWarnPopUp(Clone)")) Tap(Menu + "ScoreWarnPopUp(Clone)", "PlayButton");
         Engine.Wait(3f);
     }
 
@@ -161,6 +163,10 @@ public class BattleTests : WorldTest
         Assert.Equal("完成比赛 金币+50       排名奖励 金币+50", UIText(Canvas + "PKOverPanel/Money"));
         Assert.Equal((money + 100, 1), (PlayerManager.Money, GameManager.GetModelScore(GameManager.GameMode.TimeMode)));
         Assert.Equal(1, PlayerPrefs.GetInt("TodayMissionCountTimeFirst"));
+        Tap(Canvas + "PKOverPanel", "MenuButton");
+        Engine.Wait(0.5f);
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.True(Shown(Menu + "TankShowPanel"));
     }
 
     [Fact]
@@ -317,7 +323,9 @@ public class BattleTests : WorldTest
     [Fact]
     public void AnAreaShellDamagesABarrelAndAHomeOnce()
     {
-        StartLevel("Prefabs/Level/Barrel", "Prefabs/Level/ProtectionHome");
+        StartLevel();
+        Spawn("Prefabs/Level/Barrel");
+        Spawn("Prefabs/Level/ProtectionHome");
         Tap(Level, "StartButton");
         Barrel barrel = Barrel.All[0];
         barrel.lifes = 3f;
@@ -337,20 +345,21 @@ public class BattleTests : WorldTest
     [Fact]
     public void HostagesSavedThenTheHelicopterWinALevelWhileEnemiesRemain()
     {
-        StartLevel("Prefabs/Level/Hostage", "Prefabs/Level/HostageHelicopter");
+        StartLevel(2);
+        Assert.Equal("解救所有人质", UIText(Level + "/Canvas/MissionPanel/MissionText"));
         Tap(Level, "StartButton");
-        GameObject hostage = GameObject.Find("Hostage(Clone)"), tank = Player.gameObject;
+        GameObject hostage = GameObject.Find("Hostage"), tank = Player.gameObject;
         Engine.TriggerEnter(hostage, tank);
         Engine.Wait(2f);
         Engine.TriggerExit(hostage, tank);
         Engine.Frame(1f / 60f);
         Engine.TriggerEnter(hostage, tank);
         Engine.Wait(4.5f);
-        Assert.False(Shown("Hostage(Clone)/HumanParticle"));
+        Assert.False(Shown("Hostage/HumanParticle"));
         Engine.Wait(2f);
-        Assert.True(Shown("Hostage(Clone)/HumanParticle"));
+        Assert.True(Shown("Hostage/HumanParticle"));
         Assert.False(Shown(Over + "WinPane"));
-        Engine.TriggerEnter(GameObject.Find("HostageHelicopter(Clone)"), tank);
+        Engine.TriggerEnter(GameObject.Find("HostageHelicopter"), tank);
         Engine.Wait(6f);
         Assert.Equal("胜利", Text(Over + "WinPane/Title"));
         Assert.NotEmpty(EnemyAI.All);
@@ -359,10 +368,10 @@ public class BattleTests : WorldTest
     [Fact]
     public void EngineersBackFromTheirWorkWinALevel()
     {
-        StartLevel("Prefabs/Level/EngineerPoint");
+        StartLevel(3);
         Tap(Level, "StartButton");
         foreach (EngineerTarPoint point in Live<EngineerTarPoint>()) point.fixTotalTime = 1f;
-        Engine.TriggerEnter(GameObject.Find("EngineerPoint(Clone)"), Player.gameObject);
+        Engine.TriggerEnter(GameObject.Find("EngineerPoint"), Player.gameObject);
         Engine.Wait(25.5f);
         Assert.Equal("胜利", Text(Over + "WinPane/Title"));
     }
@@ -370,9 +379,9 @@ public class BattleTests : WorldTest
     [Fact]
     public void LevelIsLostWhenAnEngineerDies()
     {
-        StartLevel("Prefabs/Level/EngineerPoint");
+        StartLevel(3);
         Tap(Level, "StartButton");
-        Engine.TriggerEnter(GameObject.Find("EngineerPoint(Clone)"), Player.gameObject);
+        Engine.TriggerEnter(GameObject.Find("EngineerPoint"), Player.gameObject);
         Engine.Wait(5.5f);
         EngineerController engineer = EngineerController.All.First(e => e.tarPoint);
         for (int i = 0; i < 30 && engineer.isLive; i++) Shell(engineer.gameObject, EnemyShell);
@@ -387,15 +396,18 @@ public class BattleTests : WorldTest
     {
         StartLevel();
         Tap(Level, "StartButton");
+        Fire("LevelScene", 4f);
+        EnemyAI enemy = EnemyAI.All[0];
+        for (int i = 0; i < 3 && enemy; i++) ShellOf(Player, enemy.gameObject);
         for (int i = 0; i < 30 && Player.GetIsAlive(); i++) Shell(Player.gameObject, EnemyShell);
         Engine.Wait(1.5f);
-        Assert.Equal(("失败", "我的得分：0"), (Text(Over + "LostPane/Title"), Text(Over + "LostPane/MyScoreLabel")));
+        Assert.Equal(("失败", "我的得分：50"), (Text(Over + "LostPane/Title"), Text(Over + "LostPane/MyScoreLabel")));
     }
 
     [Fact]
     public void LevelIsLostWhenATargetReachesTheEndOfItsPath()
     {
-        StartLevel("Prefabs/Level/TargetPath");
+        StartLevel(4);
         Tap(Level, "StartButton");
         Engine.Wait(21f);
         Assert.Equal("失败", Text(Over + "LostPane/Title"));

@@ -290,6 +290,9 @@ public class MenuTests : WorldTest
         Assert.Equal(("3", "57"), (Text(R + "/MyRow/No"), Text(R + "/MyRow/Score")));
         Tap(R + "/Tabs/EndlessTab", "ToSelect");
         Assert.Equal(("得分", "暂无成绩", "暂无排名"), (Text(R + "/Title/Score"), Text(R + "/MyRow/Score"), Text(R + "/MyRow/No")));
+        Tap(R + "/Tabs/CrownTab", "ToSelect");
+        rows = Find<UIGrid>(R + "/ScrollView/Grid").GetChildList().Select(t => t.GetComponent<PKRankingUnit>()).ToList();
+        Assert.Equal(("皇冠", "Max", "41"), (Text(R + "/Title/Score"), rows[0].nameLabel.text, rows[0].scoreLabel.text));
     }
 
     [Fact]
@@ -427,15 +430,13 @@ public class MenuTests : WorldTest
     public void M19_WebPopUpOnceAndReviewModeButtons()
     {
         StartGame();
-        WebPopUp.Create();
-        Engine.Frame(1f / 60f);
         Assert.Equal("前往", Text(Root + "WebPopUp(Clone)/URLButton/Label"));
         Tap(Root + "WebPopUp(Clone)", "CloseButton");
         Assert.False(Shown(Root + "WebPopUp(Clone)"));
         WebPopUp.haveShow = false;
-        WebPopUp.Create();
-        Engine.Frame(1f / 60f);
-        Assert.False(Shown(Root + "WebPopUp(Clone)"));
+        Tap(Show, "LevelModeButton");
+        Tap("MenuUIRoot", "BackButton");
+        Assert.True(Shown(Show) && !Shown(Root + "WebPopUp(Clone)"));
         Tap(Root + "TopMenu", "ShopButton");
         Tap(Root + "TopMenu", "EnergyButton");
         Assert.Equal((0f, 0f), (Find<UISprite>(Shop + "/MoneyPage/BuyMoneyButton/WXMark").alpha, Find<Transform>(Shop + "/MoneyPage/BuyMoneyButton/PriceLabel").localPosition.x));
