@@ -470,6 +470,7 @@ public class MenuTests : WorldTest
         Engine.Wait(0.5f);
         Assert.NotEqual(at, GameObject.Find("Samples(Clone)/MoveSample").transform.position);
         Assert.NotEmpty(GUILayout.labels);
+        Assert.True(Find<Camera>("Samples(Clone)/ViewportCamera").rect.width < 1f);
     }
 
     [Fact]

@@ -140,7 +140,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Walks straight to its destination at its speed while enabled.</summary>
+    /// <summary>Walks straight to its destination at its speed while enabled; stops within stoppingDistance of it.</summary>
     public class NavMeshAgent : MonoBehaviour
     {
         public float speed = 3.5f;
@@ -161,11 +161,10 @@ namespace UnityEngine
 
         void Update()
         {
-            if (!hasPath) return;
+            if (!hasPath || remainingDistance <= stoppingDistance) return;
             Vector3 step = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime) - transform.position;
             if (step != Vector3.zero) transform.rotation = Quaternion.LookRotation(step);
             transform.position += step;
-            if (remainingDistance <= stoppingDistance) hasPath = false;
         }
     }
 }
