@@ -293,6 +293,7 @@ public class MenuTests : WorldTest
         Tap(R + "/Tabs/CrownTab", "ToSelect");
         rows = Find<UIGrid>(R + "/ScrollView/Grid").GetChildList().Select(t => t.GetComponent<PKRankingUnit>()).ToList();
         Assert.Equal(("皇冠", "Max", "41"), (Text(R + "/Title/Score"), rows[0].nameLabel.text, rows[0].scoreLabel.text));
+        Assert.Equal(("50", "战神", "暂无排名"), (rows[49].noLabel.text, rows[49].nameLabel.text, Text(R + "/MyRow/No")));
     }
 
     [Fact]
