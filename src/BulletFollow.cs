@@ -68,16 +68,10 @@ public class BulletFollow : MonoBehaviour
         if (target)
         {
             point.transform.LookAt(target.position);
-            // Euler angles run 0–360, so a yaw above 180 is a turn the other way and is
-            // subtracted.
-            if (point.transform.localRotation.eulerAngles.y > 180)
-            {
-                transform.eulerAngles -= rotateSpeed * Time.deltaTime * point.transform.localRotation.eulerAngles;
-            }
-            else
-            {
-                transform.eulerAngles += rotateSpeed * Time.deltaTime * point.transform.localRotation.eulerAngles;
-            }
+            // Euler angles run 0–360, so each is read as a signed offset (-180 to 180): a target
+            // slightly to the left is a small turn left.
+            Vector3 offset = point.transform.localRotation.eulerAngles;
+            transform.eulerAngles += rotateSpeed * Time.deltaTime * new Vector3(Mathf.DeltaAngle(0, offset.x), Mathf.DeltaAngle(0, offset.y), Mathf.DeltaAngle(0, offset.z));
 
             // In FixedUpdate, Time.deltaTime is the fixed step, 0.02 by default, so speed 100
             // gives 2 units/s, like the other shells.

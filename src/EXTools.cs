@@ -69,7 +69,11 @@ public class EXTools : ListedMonoBehaviour<EXTools>
 					GetPoint();
 				}
 
-				GetPoint();
+				// A crown stays for a live tank to take.
+				if (exType != EXType.Crown)
+				{
+					GetPoint();
+				}
 			}
 		}
 
@@ -92,7 +96,11 @@ public class EXTools : ListedMonoBehaviour<EXTools>
 					GetPoint();
 				}
 
-				GetPoint();
+				// A crown stays for a live tank to take.
+				if (exType != EXType.Crown)
+				{
+					GetPoint();
+				}
 			}
 		}
     }

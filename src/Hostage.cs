@@ -104,8 +104,8 @@ public class Hostage : ListedMonoBehaviour<Hostage> {
             human.transform.LookAt(TankController.All[0].transform.position);
         }
         if (linkLine) {
+            linkLine.gameObject.SetActive(hostageBar && hostageBar.gameObject.activeSelf);
             if (hostageBar) {
-                linkLine.gameObject.SetActive(hostageBar.gameObject.activeSelf);
                 // The link line fades in step with the bar background's alpha.
                 line.color = new Color(line.color.r, line.color.g, line.color.b, hostageBar.barBack.alpha);
                 line2.color = line.color;

@@ -32,8 +32,9 @@ public class HumanAI : MonoBehaviour {
         beginPosition = transform.position;
 
         // Marker transforms are read once and then destroyed, so pathList must not be used after
-        // Start. An empty array instead falls back to 10 random points within pathRange of the
-        // spawn position.
+        // Start. Unset slots are dropped, and with no marker set it falls back to 10 random points
+        // within pathRange of the spawn position.
+        pathList = Array.FindAll(pathList, marker => marker != null);
         if (pathList.Length > 0) {
             posList = new Vector3[pathList.Length];
             for (int i = 0; i < pathList.Length; i++) {

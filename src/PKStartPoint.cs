@@ -79,6 +79,11 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
     {
         bool can = false;
         GameObject p = null;
+        // With every used point within 20 units of the player tank, none appears this frame.
+        if (!newList.Exists(point => Vector3.Distance(point.transform.position, TankController.All[0].transform.position) > 20))
+        {
+            return;
+        }
         while (!can)
         {
             int index = UnityEngine.Random.Range(0, newList.Count);

@@ -314,7 +314,8 @@ public class PKTankAI : ListedMonoBehaviour<PKTankAI>
         // Plays only when sound_enabled is 1, and a missing key counts as 1.
         if (GetComponent<AudioSource>() != null && PlayerPrefs.GetInt("sound_enabled", 1) == 1)
         {
-            GetComponent<AudioSource>().Play();
+            // The tank is hidden or destroyed at once, so the sound plays from a source of its own.
+            AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
         }
 
         if (explosionPrefab)

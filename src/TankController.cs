@@ -173,7 +173,8 @@ public class TankController : ListedMonoBehaviour<TankController>
         isAlive = false;
         if (GetComponent<AudioSource>() != null && SoundManager.CanPlay())
         {
-            GetComponent<AudioSource>().Play();
+            // The tank is hidden or destroyed at once, so the sound plays from a source of its own.
+            AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
         }
         if (explosionPrefab)
         {

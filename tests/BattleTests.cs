@@ -93,6 +93,17 @@ public class BattleTests : WorldTest
         Assert.Equal(4, Live<PKHealthBar>().Count(b => b.nameLabel.text != ""));
         Engine.Wait(1f);
         Assert.Equal(5, Live<PKHealthBar>().Count(b => b.nameLabel.text != ""));
+        // With every used start point near the player tank, none is replaced until a point is far again.
+        GameObject[] points = Engine.AllObjects().Where(go => go.transform.parent && go.transform.parent.name == "PKStartPoint").ToArray();
+        Vector3[] spots = points.Select(p => p.transform.position).ToArray();
+        foreach (GameObject point in points) point.transform.position = Player.transform.position;
+        PKTankAI second = PKTankAI.All[0];
+        for (int i = 0; i < 60 && second; i++) Shell(second.gameObject);
+        Assert.True(System.Threading.Tasks.Task.Run(() => Engine.Wait(1f)).Wait(30000));
+        Assert.Equal(4, Live<PKHealthBar>().Count(b => b.nameLabel.text != ""));
+        for (int i = 0; i < points.Length; i++) points[i].transform.position = spots[i];
+        Engine.Wait(1f);
+        Assert.Equal(5, Live<PKHealthBar>().Count(b => b.nameLabel.text != ""));
     }
 
     [Fact]
@@ -110,6 +121,12 @@ public class BattleTests : WorldTest
         Assert.False(Shown("Tank0(Clone)/Shield"));
         Assert.Equal(8f, Player.life);
         Assert.Equal(new[] { "-1", "-2" }, HitWords());
+        // A homing shell turns a little toward a tank slightly to its left, and not past it.
+        BaseBullet homing = Spawn("Prefabs/Battle/Bullets/FollowBullet").GetComponent<BaseBullet>();
+        homing.transform.position = Player.transform.position - Quaternion.Euler(0, -10, 0) * Vector3.forward * 5;
+        homing.StartMove(BaseBullet.Target.Player, 1f);
+        Engine.Wait(0.1f);
+        Assert.InRange(Mathf.DeltaAngle(0, homing.transform.eulerAngles.y), -10f, -0.1f);
     }
 
     [Fact]
@@ -223,13 +240,15 @@ public class BattleTests : WorldTest
     {
         StartLevel();
         Assert.Equal("消灭所有敌人", UIText(Level + "/Canvas/MissionPanel/MissionText"));
+        Spawn("Prefabs/Level/HumanEnemy");
         Tap(Level, "StartButton");
-        Fire("LevelScene", 10f);
+        Fire("LevelScene", 13f);
         foreach (EnemyAI enemy in EnemyAI.All.ToArray())
             for (int i = 0; i < 3 && enemy; i++) ShellOf(Player, enemy.gameObject);
         Engine.Wait(1f);
         Assert.Equal("胜利", Text(Over + "WinPane/Title"));
         Assert.Equal(1, PlayerManager.LevelPassed);
+        Assert.Empty(Engine.Errors);
     }
 
     // The rules the battles rest on.

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class AudioClip : Object { }
+    public class AudioClip : Object { public float length; }
 
     public class Animator : Behaviour
     {
@@ -26,6 +26,17 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+
+        /// <summary>A one-shot source of its own at the point, removed after the clip's length.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject one = new GameObject("One shot audio");
+            one.transform.position = position;
+            AudioSource source = one.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(one, clip ? clip.length : 0f);
+        }
     }
 
     public class ParticleSystem : Component
