@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class AudioClip : Object { public float length; }
+    public class AudioClip : Object { }
 
     public class Animator : Behaviour
     {
@@ -27,7 +27,7 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
 
-        /// <summary>A one-shot source of its own at the point, removed after the clip's length.</summary>
+        /// <summary>A one-shot source of its own at the point; nothing is heard, so it goes at the frame's end.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
             GameObject one = new GameObject("One shot audio");
@@ -35,7 +35,7 @@ namespace UnityEngine
             AudioSource source = one.AddComponent<AudioSource>();
             source.clip = clip;
             source.Play();
-            Destroy(one, clip ? clip.length : 0f);
+            Destroy(one);
         }
     }
 
