@@ -27,8 +27,8 @@ public class ADController : MonoBehaviour
 	{
 		// No interstitial until at least this many levels are passed. The default 0 allows one
 		// from the start.
-		int intValue = HLAnalyst.GetIntValue("OverFullScreenLevelPass", 0);
-		if (PlayerManager.LevelPassed < intValue)
+		int minLevelPassed = HLAnalyst.GetIntValue("OverFullScreenLevelPass", 0);
+		if (PlayerManager.LevelPassed < minLevelPassed)
 		{
 			return;
 		}
@@ -38,7 +38,7 @@ public class ADController : MonoBehaviour
 			SingletonMonoBehaviour<AdManager>.Instance.showInterstitial = true;
 			// Update counts this down. With the default 0, the next call can request an ad at
 			// once.
-			ADController.overTime = (float)HLAnalyst.GetIntValue("OverFullScreenTime", 0);
+			ADController.overTime = HLAnalyst.GetIntValue("OverFullScreenTime", 0);
 		}
 	}
 
@@ -49,11 +49,10 @@ public class ADController : MonoBehaviour
 
 	public static void BackApplicationFullScreen()
 	{
-		int intValue = HLAnalyst.GetIntValue("BackApplicationFullScreen", 0);
-		if (intValue == 1)
+		if (HLAnalyst.GetIntValue("BackApplicationFullScreen", 0) == 1)
 		{
-			int intValue2 = HLAnalyst.GetIntValue("BackApplicationFullScreenCD", 5);
-			if (ADController.BackApplicationCD > (float)intValue2 && SingletonMonoBehaviour<AdManager>.Instance)
+			int cooldown = HLAnalyst.GetIntValue("BackApplicationFullScreenCD", 5);
+			if (ADController.BackApplicationCD > cooldown && SingletonMonoBehaviour<AdManager>.Instance)
 			{
 				SingletonMonoBehaviour<AdManager>.Instance.InterstitialSafe = false;
 				SingletonMonoBehaviour<AdManager>.Instance.showInterstitial = true;
@@ -117,14 +116,13 @@ public class ADController : MonoBehaviour
 		get
 		{
 			// On a changed day the stored count is reset to the daily maximum and written back.
-			int @int = PlayerPrefs.GetInt("FreeMoneyLiftTime", ADController.GetFreeMoneyMaxTime());
-			bool flag = ADController.CheckIsMoneyNewDay();
-			if (flag)
+			int liftTime = PlayerPrefs.GetInt("FreeMoneyLiftTime", ADController.GetFreeMoneyMaxTime());
+			if (ADController.CheckIsMoneyNewDay())
 			{
-				@int = ADController.GetFreeMoneyMaxTime();
-				ADController.FreeMoneyLiftTime = @int;
+				liftTime = ADController.GetFreeMoneyMaxTime();
+				ADController.FreeMoneyLiftTime = liftTime;
 			}
-			return @int;
+			return liftTime;
 		}
 		set
 		{
@@ -138,8 +136,8 @@ public class ADController : MonoBehaviour
 		// day. The int.MinValue default makes the first call true. It also records the day, so
 		// only the first caller each day sees true.
 		int dayOfYear = DateTime.Now.DayOfYear;
-		int @int = PlayerPrefs.GetInt("FreeMoneyLastDay", -2147483648);
-		if (dayOfYear != @int)
+		int lastDay = PlayerPrefs.GetInt("FreeMoneyLastDay", int.MinValue);
+		if (dayOfYear != lastDay)
 		{
 			PlayerPrefs.SetInt("FreeMoneyLastDay", dayOfYear);
 			return true;
@@ -156,14 +154,13 @@ public class ADController : MonoBehaviour
 	{
 		get
 		{
-			int @int = PlayerPrefs.GetInt("FreeDiamondLiftTime", ADController.GetFreeDiamondMaxTime());
-			bool flag = ADController.CheckIsDiamondNewDay();
-			if (flag)
+			int liftTime = PlayerPrefs.GetInt("FreeDiamondLiftTime", ADController.GetFreeDiamondMaxTime());
+			if (ADController.CheckIsDiamondNewDay())
 			{
-				@int = ADController.GetFreeDiamondMaxTime();
-				ADController.FreeDiamondLiftTime = @int;
+				liftTime = ADController.GetFreeDiamondMaxTime();
+				ADController.FreeDiamondLiftTime = liftTime;
 			}
-			return @int;
+			return liftTime;
 		}
 		set
 		{
@@ -174,8 +171,8 @@ public class ADController : MonoBehaviour
 	public static bool CheckIsDiamondNewDay()
 	{
 		int dayOfYear = DateTime.Now.DayOfYear;
-		int @int = PlayerPrefs.GetInt("FreeDiamondLastDay", -2147483648);
-		if (dayOfYear != @int)
+		int lastDay = PlayerPrefs.GetInt("FreeDiamondLastDay", int.MinValue);
+		if (dayOfYear != lastDay)
 		{
 			PlayerPrefs.SetInt("FreeDiamondLastDay", dayOfYear);
 			return true;

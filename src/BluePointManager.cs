@@ -98,97 +98,92 @@ public class BluePointManager : MonoBehaviour {
 		
 	public static string GetUIShowDestribe(BlueType type)
 	{
-		int _l = GetUIShowLevel(type);
-		int _v = GetBluePrintValue(type,_l,ValueType.UpValue);
-		string _d;
+		int level = GetUIShowLevel(type);
+		int value = GetBluePrintValue(type,level,ValueType.UpValue);
+		string description;
 		if(type == BlueType.Box)
 		{
-			_d = string.Format(GetDestribe(type),_v,GetBoxAddTimeValue(_l));
+			description = string.Format(GetDestribe(type),value,GetBoxAddTimeValue(level));
 		}
 		else
 		{
-			_d = string.Format(GetDestribe(type),_v);
+			description = string.Format(GetDestribe(type),value);
 		}
-		return _d;
+		return description;
 	}
 
 	public static int GetBluePrintValue(BlueType type,int level,ValueType valueType)
 	{
-		int _i = DataReader.Instance.GetBluePointValue(type,level,valueType);
-		return _i;
+		return DataReader.Instance.GetBluePointValue(type,level,valueType);
 	}
 
 	public static int GetBoxAddTimeValue(int level)
 	{
-		int _i = 0;
+		int addTime = 0;
 		if(level == 1)
 		{
-			_i = 2;
+			addTime = 2;
 		}
 		else if(level == 2)
 		{
-			_i = 4;
+			addTime = 4;
 		}
 		else if(level == 3)
 		{
-			_i = 6;
+			addTime = 6;
 		}
 		else if(level == 4)
 		{
-			_i = 8;
+			addTime = 8;
 		}
 		else if(level == 5)
 		{
-			_i = 10;
+			addTime = 10;
 		}
-		return _i;
+		return addTime;
 	}
 
 	public static int GetCurrentBoxAddTimeValue()
 	{
-		int _current = GetBluePrintLevel(BlueType.Box);
-		int _i = GetBoxAddTimeValue(_current);
-		return _i;
+		int boxLevel = GetBluePrintLevel(BlueType.Box);
+		return GetBoxAddTimeValue(boxLevel);
 	}
 
 	public static int GetBluePrintLevel(BlueType type)
 	{
-		string _s = "BlueLevel" + type;
-		int _i = PlayerPrefs.GetInt(_s,0);
-		return _i;
+		string key = "BlueLevel" + type;
+		return PlayerPrefs.GetInt(key,0);
 	}
 
 	public static void SetBluePrintLevel(BlueType type,int level)
 	{
-		string _s = "BlueLevel" + type;
-		PlayerPrefs.SetInt(_s,level);
-		Umeng.Analytics.Event("BluePrintLevel",_s + level);
+		string key = "BlueLevel" + type;
+		PlayerPrefs.SetInt(key,level);
+		Umeng.Analytics.Event("BluePrintLevel",key + level);
 	}
 
 	public static int GetBluePrintCount(BlueType type)
 	{
-		string _s = "BlueCount" + type;
-		int _i = PlayerPrefs.GetInt(_s,0);
-		return _i;
+		string key = "BlueCount" + type;
+		return PlayerPrefs.GetInt(key,0);
 	}
 	
 	public static void AddBluePrintCount(BlueType type,int addCount)
 	{
-		string _s = "BlueCount" + type;
-		int _i = GetBluePrintCount(type);
-		_i += addCount;
-		PlayerPrefs.SetInt(_s,_i);
+		string key = "BlueCount" + type;
+		int count = GetBluePrintCount(type);
+		count += addCount;
+		PlayerPrefs.SetInt(key,count);
 	}
 	
 	public static float GetCurrentValue(BlueType type)
 	{
-		int _l = GetBluePrintLevel(type);
-		if(_l == 0)
+		int level = GetBluePrintLevel(type);
+		if(level == 0)
 		{
 			return 0;
 		}
-		float _v = GetBluePrintValue(type,_l,ValueType.UpValue);
-		return _v;
+		return GetBluePrintValue(type,level,ValueType.UpValue);
 	}
 	
 	public static float GetMoneyAddPer()
@@ -208,10 +203,10 @@ public class BluePointManager : MonoBehaviour {
 	
 	public static bool IsDoubleHit()
 	{
-		float _v = GetCurrentValue(BlueType.DoubleHit);
-		_v += 5f;
-		float _r = Random.Range(0f,100f);
-		if(_r <= _v)
+		float chance = GetCurrentValue(BlueType.DoubleHit);
+		chance += 5f;
+		float roll = Random.Range(0f,100f);
+		if(roll <= chance)
 		{
 			return true;
 		}

@@ -24,8 +24,8 @@ public class BluePrintBlueButton : MonoBehaviour {
 	{
 		freeLabel.gameObject.SetActive(isFree);
 		needLabel.gameObject.SetActive(!isFree);
-		int _rTime = LiftTime;
-		if(_rTime <= 0)
+		int liftTime = LiftTime;
+		if(liftTime <= 0)
 		{
 			isFree = false;
 			timeLabel.text = Localization.Get("今日免费次数已用光");
@@ -33,14 +33,13 @@ public class BluePrintBlueButton : MonoBehaviour {
 		else if(EnergyManager.GetCurrentSec() > NextTime  || !TeachPanel.IsTeachOver)
 		{
 			isFree = true;
-			timeLabel.text = string.Format(Localization.Get("今日还能免费领取{0}次"),_rTime);
+			timeLabel.text = string.Format(Localization.Get("今日还能免费领取{0}次"),liftTime);
 		}
 		else
 		{
 			isFree = false;
-			int _tmp = NextTime - EnergyManager.GetCurrentSec();
-			string _sTime = NewShopPanel.TimeToString(_tmp);
-			timeLabel.text = string.Format(Localization.Get("{0}后免费，今日还能免费领取{1}次"),_sTime,_rTime);
+			string _sTime = NewShopPanel.TimeToString(NextTime - EnergyManager.GetCurrentSec());
+			timeLabel.text = string.Format(Localization.Get("{0}后免费，今日还能免费领取{1}次"),_sTime,liftTime);
 		}
 	}
 
@@ -48,13 +47,13 @@ public class BluePrintBlueButton : MonoBehaviour {
 	{
 		get
 		{
-			int _rTime = PlayerPrefs.GetInt("BlueBoxLiftTime",maxTime);
+			int liftTime = PlayerPrefs.GetInt("BlueBoxLiftTime",maxTime);
 			if(CheckIsNewDay())
 			{
-				_rTime = maxTime;
-				LiftTime = _rTime;
+				liftTime = maxTime;
+				LiftTime = liftTime;
 			}
-			return _rTime;
+			return liftTime;
 		}
 		set
 		{
@@ -66,8 +65,7 @@ public class BluePrintBlueButton : MonoBehaviour {
 	{
 		get
 		{
-			int _rTime = PlayerPrefs.GetInt("BlueBoxNextTime",int.MinValue);
-			return _rTime;
+			return PlayerPrefs.GetInt("BlueBoxNextTime",int.MinValue);
 		}
 		set
 		{
@@ -77,11 +75,11 @@ public class BluePrintBlueButton : MonoBehaviour {
 	
 	public bool CheckIsNewDay()
 	{
-		int _d = DateTime.Now.DayOfYear;
-		int _save = PlayerPrefs.GetInt("BlueBoxLastDay",int.MinValue);
-		if(_d != _save)
+		int day = DateTime.Now.DayOfYear;
+		int lastDay = PlayerPrefs.GetInt("BlueBoxLastDay",int.MinValue);
+		if(day != lastDay)
 		{
-			PlayerPrefs.SetInt("BlueBoxLastDay",_d);
+			PlayerPrefs.SetInt("BlueBoxLastDay",day);
 			NextTime = int.MinValue;
 			return true;
 		}

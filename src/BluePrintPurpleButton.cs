@@ -31,8 +31,7 @@ public class BluePrintPurpleButton : MonoBehaviour {
 		else
 		{
 			isFree = false;
-			int _tmp = NextTime - EnergyManager.GetCurrentSec();
-			string _sTime = NewShopPanel.TimeToString(_tmp);
+			string _sTime = NewShopPanel.TimeToString(NextTime - EnergyManager.GetCurrentSec());
 			timeLabel.text = string.Format(Localization.Get("{0}后免费"),_sTime);
 		}
 	}
@@ -41,8 +40,7 @@ public class BluePrintPurpleButton : MonoBehaviour {
 	{
 		get
 		{
-			int _rTime = PlayerPrefs.GetInt("PurpleBoxNextTime",int.MinValue);
-			return _rTime;
+			return PlayerPrefs.GetInt("PurpleBoxNextTime",int.MinValue);
 		}
 		set
 		{

@@ -49,8 +49,7 @@ public class BluePrintWhiteButton : MonoBehaviour {
 		{
 			// The card id is rolled when the day rolls over and again after each purchase. It is
 			// shown before buying.
-			int id = PlayerPrefs.GetInt("WhiteBoxBlueID" , 0 );
-			return id;
+			return PlayerPrefs.GetInt("WhiteBoxBlueID" , 0 );
 		}
 		set
 		{
@@ -60,51 +59,51 @@ public class BluePrintWhiteButton : MonoBehaviour {
 	
 	public void NewRandomBlueID()
 	{
-		int score = 0;
+		int id = 0;
 		// The int overload returns 0 to 99. The odds are ids 0 to 5 at 30, 30, 20, 10, 5 and 5
 		// percent.
 		float ran = UnityEngine.Random.Range(0 , 100);
 		if ( ran < 30 )
 		{
-			score = 0;
+			id = 0;
 		}
 		else if ( ran < 60 )
 		{
-			score = 1;
+			id = 1;
 		}
 		else if ( ran < 80 )
 		{
-			score = 2;
+			id = 2;
 		}
 		else if ( ran < 90 )
 		{
-			score = 3;
+			id = 3;
 		}
 		else if ( ran < 95 )
 		{
-			score = 4;
+			id = 4;
 		}
 		else
 		{
-			score = 5;
+			id = 5;
 		}
-		BluePrintID = score;
+		BluePrintID = id;
 	}
 	
 	public int LiftTime
 	{
 		get
 		{
-			int id = PlayerPrefs.GetInt("WhiteBoxLiftTime" , maxTime );
+			int liftTime = PlayerPrefs.GetInt("WhiteBoxLiftTime" , maxTime );
 			// CheckIsNewDay writes today's day, so only the first read on a new day resets the
 			// count and rerolls the card.
 			if ( CheckIsNewDay())
 			{
-				id = maxTime;
-				LiftTime = id;
+				liftTime = maxTime;
+				LiftTime = liftTime;
 				NewRandomBlueID();
 			}
-			return id;
+			return liftTime;
 		}
 		set
 		{

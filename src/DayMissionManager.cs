@@ -56,9 +56,8 @@ public class DayMissionManager : MonoBehaviour
 	static public MissionType GetTodayMissionType (int missionID)
 	{
 		string key = "TodayMissionType" + missionID;
-		int value = PlayerPrefs.GetInt (key);
 		
-		return (MissionType)value;
+		return (MissionType)PlayerPrefs.GetInt (key);
 	}
 	
 	static public void SetTodayMissionType (int missionID, MissionType type)
@@ -70,9 +69,8 @@ public class DayMissionManager : MonoBehaviour
 	static public int GetTodayMissionNeedCount (int missionID)
 	{
 		string key = "TodayMissionNeedCount" + missionID;
-		int value = PlayerPrefs.GetInt (key);
 		
-		return value;
+		return PlayerPrefs.GetInt (key);
 	}
 	
 	static public void SetTodayMissionNeedCount (int missionID, int count)
@@ -333,12 +331,10 @@ public class DayMissionManager : MonoBehaviour
 	{
 		// The retry loops stop by setting i past 100; after 100 collisions a duplicate type could
 		// remain.
-		int a = Random.Range (0, System.Enum.GetValues(typeof(MissionType)).Length);
-		typeList [0] = (MissionType)a;
+		typeList [0] = (MissionType)Random.Range (0, System.Enum.GetValues(typeof(MissionType)).Length);
 		
 		for (int i = 0; i < 100; i++) {
-			int b = Random.Range (0, System.Enum.GetValues(typeof(MissionType)).Length);
-			typeList [1] = (MissionType)b;
+			typeList [1] = (MissionType)Random.Range (0, System.Enum.GetValues(typeof(MissionType)).Length);
 			
 			if (typeList [0] != typeList [1]) {
 				// This exits the loop by pushing i past its limit.
@@ -347,8 +343,7 @@ public class DayMissionManager : MonoBehaviour
 		}
 
 		for (int i = 0; i < 100; i++) {
-			int c = Random.Range (0, System.Enum.GetValues(typeof(MissionType)).Length);
-			typeList [2] = (MissionType)c;
+			typeList [2] = (MissionType)Random.Range (0, System.Enum.GetValues(typeof(MissionType)).Length);
 			
 			if (typeList [0] != typeList [2] && typeList [1] != typeList [2]) {
 				i = 200;

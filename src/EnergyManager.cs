@@ -28,11 +28,11 @@ public class EnergyManager : MonoBehaviour {
 				// Example: energy is 5, the next add was due at T, and now is T+1300. That gives 1
 				// + 1300/600 = 3 points, so energy is 8. The remainder is 100, so the next add is
 				// due at T+1800.
-				int value = current - next;
-				if (  value > 0 )
+				int overdue = current - next;
+				if (  overdue > 0 )
 				{
 					energy++;
-					int appendEnergy = (int)((float)value / (float)energyNextSec);
+					int appendEnergy = (int)((float)overdue / energyNextSec);
 					energy += appendEnergy;
 					if ( energy >= energyMax )
 					{
@@ -40,7 +40,7 @@ public class EnergyManager : MonoBehaviour {
 					}
 					else
 					{
-						int remaind = value % energyNextSec;
+						int remaind = overdue % energyNextSec;
 						SetNextAddTime( ( current - remaind) );
 					}
 					Energy = energy;
@@ -85,8 +85,7 @@ public class EnergyManager : MonoBehaviour {
 	
 	public static void SetNowNextAddTime()
 	{
-		int currentTime = GetCurrentSec();
-		SetNextAddTime( currentTime );
+		SetNextAddTime( GetCurrentSec() );
 	}
 	private static string TimeKey = "EnergyNextAddTime";
 	public static void SetNextAddTime(int lastTime)
@@ -109,15 +108,14 @@ public class EnergyManager : MonoBehaviour {
 		}
 		// This is an absolute time in GetCurrentSec units, or 0 when full. The next add plus 600s
 		// for each further missing point.
-		int fullTime = GetNextAddTime() + ( (energyMax - Energy - 1 ) * energyNextSec );
-		return fullTime;
+		return GetNextAddTime() + ( (energyMax - Energy - 1 ) * energyNextSec );
 	}
 	
 	
 	public static int GetCurrentSec()
 	{
 		// Ticks are 100ns, so this gives whole seconds.
-		return (int)(DateTime.Now.Ticks / 10000000);
+		return (int)(DateTime.Now.Ticks / TimeSpan.TicksPerSecond);
 	}
 	
 	public static void EnergyFull()

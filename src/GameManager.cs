@@ -13,8 +13,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	}
 	public static string GetPlayerName()
 	{
-		string playerName = PlayerPrefs.GetString("PlayerName" , "Player" );
-		return playerName;
+		return PlayerPrefs.GetString("PlayerName" , "Player" );
 	}
 	
 	public static void SavePlayerName( string name  )
@@ -27,8 +26,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	{
 		// The key uses the enum name, for example "ModelScoreTimeMode". Renaming a GameMode value
 		// orphans its saved score.
-		int score = PlayerPrefs.GetInt( "ModelScore" + mode , 0 );
-		return score;
+		return PlayerPrefs.GetInt( "ModelScore" + mode , 0 );
 	}
 	
 	public static void SaveModelScore( int score , GameMode mode )

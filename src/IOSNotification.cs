@@ -32,10 +32,10 @@ public class IOSNotification : MonoBehaviour {
 			{
 				return;
 			}
-			int value = EnergyManager.GetFullAddTime();
-			if ( value >= 1 )
+			int fullTime = EnergyManager.GetFullAddTime();
+			if ( fullTime >= 1 )
 			{
-				NotificationMessage( "你的油箱已加满，快去战斗吧!" , System.DateTime.Now.AddSeconds( value ) , false );
+				NotificationMessage( "你的油箱已加满，快去战斗吧!" , System.DateTime.Now.AddSeconds( fullTime ) , false );
 			}
 		}
 		else 

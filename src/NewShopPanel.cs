@@ -62,9 +62,9 @@ public class NewShopPanel : MonoBehaviour {
 			}
 			else
 			{
-				string time_text2 =TimeToString((int)diamondTime);
+				string diamondTimeText =TimeToString((int)diamondTime);
 				
-				freeDiamondTimeLabel.text =  time_text2 + Localization.Get("后免费");
+				freeDiamondTimeLabel.text =  diamondTimeText + Localization.Get("后免费");
 			}
 		}
 	}
@@ -239,7 +239,6 @@ public class NewShopPanel : MonoBehaviour {
 		int min = (leaveTime%3600) / 60;
 		int sec = leaveTime -hour*3600 - min*60;
 		
-		string timeString = string.Format ("{0:00}:{1:00}:{2:00}",hour,min,sec);
-		return timeString;
+		return string.Format ("{0:00}:{1:00}:{2:00}",hour,min,sec);
 	}
 }

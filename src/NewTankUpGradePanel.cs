@@ -150,10 +150,10 @@ public class NewTankUpGradePanel : MonoBehaviour
 
     private void OnCenter(GameObject obj)
     {
-        NewTankPartButton temp = obj.GetComponent<NewTankPartButton>();
-        if(temp)
+        NewTankPartButton partButton = obj.GetComponent<NewTankPartButton>();
+        if(partButton)
         {
-            temp.TouchButton();
+            partButton.TouchButton();
         }
     }
 
@@ -213,9 +213,9 @@ public class NewTankUpGradePanel : MonoBehaviour
 
         for (int i = 0; i < starArr.Length; i++)
         {
-            TweenAlpha tempAlpha = starArr[i].GetComponent<TweenAlpha>();
+            TweenAlpha starTween = starArr[i].GetComponent<TweenAlpha>();
 
-            tempAlpha.enabled = false;
+            starTween.enabled = false;
             starArr[i].alpha = 0;
 
             // Stars light up to the current level, and the star for the next level blinks.
@@ -225,7 +225,7 @@ public class NewTankUpGradePanel : MonoBehaviour
 
                 if(i == currentLevel)
                 {
-                    tempAlpha.enabled = true;
+                    starTween.enabled = true;
                 }
             }
         }
@@ -281,17 +281,17 @@ public class NewTankUpGradePanel : MonoBehaviour
     public int FindBestPart()
     {
         // Parts are indexed by loop position i, not partID, so child order must match part IDs.
-        NewTankPartButton[] temp = this.gameObject.GetComponentsInChildren<NewTankPartButton>();
+        NewTankPartButton[] partButtons = this.gameObject.GetComponentsInChildren<NewTankPartButton>();
 
 		// Starting from 0 means part 0 is marked when no part has a positive next score.
 		float bestScore = 0;
 		int bestPartID = 0;
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < partButtons.Length; i++)
         {
-            temp[i].HideBestLabel();
+            partButtons[i].HideBestLabel();
 
-            int partID = temp[i].partID;
+            int partID = partButtons[i].partID;
 
             int updateLevel = PlayerManager.GetTankPartLevel(selectTankID, i) + 1;
 
@@ -307,7 +307,7 @@ public class NewTankUpGradePanel : MonoBehaviour
             }
         }
 
-        temp[bestPartID].ShowBestLabel();
+        partButtons[bestPartID].ShowBestLabel();
 
         return bestPartID;
     }
@@ -330,8 +330,7 @@ public class NewTankUpGradePanel : MonoBehaviour
 
         PlayerManager.Money -= needMoney;
 
-        int time = GetNowTimeSec();
-        int waitLevelTime = time + nextNeedTime;
+        int waitLevelTime = GetNowTimeSec() + nextNeedTime;
 
         // The wait is keyed to the current level; the level goes up only when GetButton is
         // pressed.
@@ -378,7 +377,7 @@ public class NewTankUpGradePanel : MonoBehaviour
     public int GetNowTimeSec()
     {
         // Whole seconds from DateTime ticks, which are 10,000,000 per second.
-        return (int)(DateTime.Now.Ticks / 10000000);
+        return (int)(DateTime.Now.Ticks / TimeSpan.TicksPerSecond);
     }
 
     public bool IsAnyPartWait()

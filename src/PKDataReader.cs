@@ -70,14 +70,14 @@ public class PKDataReader : SingletonMonoBehaviour<PKDataReader>
 
     public static int GetScore(GameManager.GameMode mode, int ID)
     {
-        string a = "Ranking" + mode + ID;
+        string key = "Ranking" + mode + ID;
         // A slot never written reads as 0.
-        return PlayerPrefs.GetInt(a, 0);
+        return PlayerPrefs.GetInt(key, 0);
     }
     public static string GetName(GameManager.GameMode mode, int ID)
     {
-        string a = "RankingName" + mode + ID;
-        return PlayerPrefs.GetString(a);
+        string key = "RankingName" + mode + ID;
+        return PlayerPrefs.GetString(key);
     }
     public static string GetRandomAIName()
     {

@@ -44,7 +44,7 @@ public class TopMenu : MonoBehaviour
 				int ex = PlayerManager.GetCurrentLevelEX ();
 				// Fraction of the current level reached, e.g. 30 of 120 gives 0.25. A zero maxEX
 				// gives NaN or infinity.
-				float value = (float)ex / (float)maxEX;
+				float value = (float)ex / maxEX;
 				playerLevelLabel.text = Localization.Get ("等级:") + level;
 				levelBar.value = value;
 		}
