@@ -47,8 +47,7 @@ public class EXManager : SingletonMonoBehaviour<EXManager>
 			EXPoint ep = point.GetComponent<EXPoint>();
 
 			// Range(0,100) gives 0..99, so 0..10 seeds about 11 percent of points with a pickup.
-			int random = Random.Range(0,100);
-			if (random <= 10)
+			if (Random.Range(0,100) <= 10)
 			{
 				ep.CreateTools(EXTools.EXType.Rom);
 			}
@@ -61,8 +60,7 @@ public class EXManager : SingletonMonoBehaviour<EXManager>
 	/// </summary>
 	void CheckPointAdding()
 	{
-		int num = ListedMonoBehaviour<EXTools>.All.Count;
-		if (num < ListedMonoBehaviour<EXPoint>.All.Count*0.1f)
+		if (ListedMonoBehaviour<EXTools>.All.Count < ListedMonoBehaviour<EXPoint>.All.Count*0.1f)
 		{
 			AddNewPoint();
 		}

@@ -24,8 +24,7 @@ public class EXPoint : ListedMonoBehaviour<EXPoint>
 	{
 		if (type == EXTools.EXType.Rom)
 		{
-			int random = Random.Range(0,100);
-			if (random < 18)
+			if (Random.Range(0,100) < 18)
 			{
 				type = EXTools.EXType.Health;
 			}

@@ -27,10 +27,10 @@ public class PKAutoShooter : MonoBehaviour
 		FindTarget();
 		if (shootTarget)
 		{
-			Vector3 p = shootTarget.transform.position;
+			Vector3 targetPosition = shootTarget.transform.position;
 			
 			// The aim point is flattened to this object's height so the turret only yaws.
-			RotateToDirection(transform, new Vector3(p.x,transform.position.y,p.z)-transform.position, 10);
+			RotateToDirection(transform, new Vector3(targetPosition.x,transform.position.y,targetPosition.z)-transform.position, 10);
 			
 			shootTime += Time.deltaTime;
 			if (shootTime > cannon.autoFireTime)
@@ -75,9 +75,9 @@ public class PKAutoShooter : MonoBehaviour
 		RaycastHit hit;
 
         // Bullet layers are masked out so projectiles in flight do not block sight.
-        int LayerMask0 = (1 << LayerMask.NameToLayer("PKBullet") | 1 << LayerMask.NameToLayer("EnemyBullet") | 1 << LayerMask.NameToLayer("PlayerBullet"))
+        int bulletLayers = (1 << LayerMask.NameToLayer("PKBullet") | 1 << LayerMask.NameToLayer("EnemyBullet") | 1 << LayerMask.NameToLayer("PlayerBullet"))
                 ;
-        int layerMask = ~LayerMask0;
+        int layerMask = ~bulletLayers;
         if (Physics.Raycast(transform.position,getDirectionToTarget(target.transform),out hit,float.MaxValue,layerMask))
 		{
 			// Visible only when the first hit collider has the target as its root.

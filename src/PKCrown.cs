@@ -4,12 +4,12 @@ public class PKCrown : ListedMonoBehaviour<PKCrown>
 {
 	private bool isOver;
 
-	public static void Create(Vector3 p)
+	public static void Create(Vector3 position)
     {
 		// The prefab is loaded from Resources on every call, so the path must stay under a
 		// Resources folder.
-		GameObject exTool = Instantiate(Resources.Load("Prefabs/PKCrown")) as GameObject;
-		exTool.transform.position = p;
+		GameObject crown = Instantiate(Resources.Load("Prefabs/PKCrown")) as GameObject;
+		crown.transform.position = position;
 	}
 
 	void Start () {

@@ -283,8 +283,7 @@ public class PKOverPanel : MonoBehaviour
 			percent = 99;
 		}
 
-		string world = string.Format (tempInfo, percent);
-		return world;
+		return string.Format (tempInfo, percent);
 	}
 
 	public void FakeBannerButton()

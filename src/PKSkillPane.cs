@@ -50,8 +50,7 @@ public class PKSkillPane : MonoBehaviour
 		SingletonMonoBehaviour<PlayerEXPane>.Instance.skillShow.Show(skillID[buttonID]);
 
 		// Hides the panel once the skill level is full; otherwise offers a fresh three.
-		bool isFull = exPane.AddSkillLevel();
-		if (isFull)
+		if (exPane.AddSkillLevel())
 		{
 			gameObject.SetActive(false);
 		}
@@ -66,19 +65,19 @@ public class PKSkillPane : MonoBehaviour
 		gameObject.SetActive(true);
 
 		CannonSet set =  ListedMonoBehaviour<TankController>.All[0].cannonSet;
-		bool levelUp = false;
+		bool firstFound = false;
 		// Draws three distinct skills whose skillFull is false; at least three must be open or
 		// these loops never end, and skillFull must cover every sprite index.
-		while(!levelUp)
+		while(!firstFound)
 		{
 			skillID[0] = Random.Range(0,skillSpriteList.Length);
 			if (!set.skillFull[skillID[0]])
 			{
-				levelUp = true;
+				firstFound = true;
 			}
 		}
-		bool levelUp2 = false;
-		while(!levelUp2)
+		bool secondFound = false;
+		while(!secondFound)
 		{
 			skillID[1] = skillID[0];
 			while(skillID[1] == skillID[0])
@@ -86,12 +85,12 @@ public class PKSkillPane : MonoBehaviour
 				skillID[1] = Random.Range(0,skillSpriteList.Length);
 				if (!set.skillFull[skillID[1]] && skillID[1] != skillID[0])
 				{
-					levelUp2 = true;
+					secondFound = true;
 				}
 			}
 		}
-		bool levelUp3 = false;
-		while(!levelUp3)
+		bool thirdFound = false;
+		while(!thirdFound)
 		{
 			skillID[2] = skillID[0];
 			while(skillID[2] == skillID[0] || skillID[2] == skillID[1])
@@ -99,7 +98,7 @@ public class PKSkillPane : MonoBehaviour
 				skillID[2] = Random.Range(0,skillSpriteList.Length);
 				if (!set.skillFull[skillID[2]] && skillID[2] != skillID[0] && skillID[2] != skillID[1])
 				{
-					levelUp3 = true;
+					thirdFound = true;
 				}
 			}
 		}

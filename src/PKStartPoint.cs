@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Places the player and the first wave of opponents on distinct start points. Used points are kept
-/// in newList for later spawns and respawns.
+/// in usedList for later spawns and respawns.
 /// </summary>
 public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
 {
@@ -14,7 +14,7 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
     public GameObject[] enemyList = new GameObject[5];
     public List<GameObject> startList = new List<GameObject>(6);
 
-    List<GameObject> newList = new List<GameObject>();
+    List<GameObject> usedList = new List<GameObject>();
 
     protected override void Awake()
     {
@@ -34,10 +34,10 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
             TankController.All[0].transform.position = p.transform.position;
             TankController.All[0].transform.rotation = p.transform.rotation;
         }
-        // Moving each used point from startList to newList keeps two tanks from sharing a start
-        // point. newList ends up holding only points that were occupied.
+        // Moving each used point from startList to usedList keeps two tanks from sharing a start
+        // point. usedList ends up holding only points that were occupied.
         startList.Remove(p);
-        newList.Add(p);
+        usedList.Add(p);
         p.SetActive(false);
       
         for (int i = 0; i < enemyList.Length; i++)
@@ -53,7 +53,7 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
             GameObject me = Instantiate(enemyList[i], point.transform.position, point.transform.rotation) as GameObject;
 
             startList.Remove(point);
-            newList.Add(point);
+            usedList.Add(point);
             point.SetActive(false);
 
         }
@@ -77,39 +77,38 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
 
     void CreateNewEnemy()
     {
-        bool can = false;
+        bool found = false;
         GameObject p = null;
         // With every used point within 20 units of the player tank, none appears this frame.
-        if (!newList.Exists(point => Vector3.Distance(point.transform.position, TankController.All[0].transform.position) > 20))
+        if (!usedList.Exists(point => Vector3.Distance(point.transform.position, TankController.All[0].transform.position) > 20))
         {
             return;
         }
-        while (!can)
+        while (!found)
         {
-            int index = UnityEngine.Random.Range(0, newList.Count);
-            p = newList[index];
+            int index = UnityEngine.Random.Range(0, usedList.Count);
+            p = usedList[index];
             // A new opponent only appears more than 20 units from the player tank.
             if (Vector3.Distance(p.transform.position, TankController.All[0].transform.position) > 20)
             {
-                can = true;
+                found = true;
             }
         }
       
-        int ei = UnityEngine.Random.Range(0, enemyList.Length);
+        int enemyIndex = UnityEngine.Random.Range(0, enemyList.Length);
         if (p)
         {
-            GameObject me = Instantiate(enemyList[ei], p.transform.position,p.transform.rotation) as GameObject;
+            GameObject me = Instantiate(enemyList[enemyIndex], p.transform.position,p.transform.rotation) as GameObject;
         }
         
     }
 
     /// <summary>
-    /// Used for respawns. newList must be non-empty.
+    /// Used for respawns. usedList must be non-empty.
     /// </summary>
     public Transform GetRandomPoint()
     {
-        int index = UnityEngine.Random.Range(0, newList.Count);
-        GameObject p = newList[index];
-        return p.transform;
+        int index = UnityEngine.Random.Range(0, usedList.Count);
+        return usedList[index].transform;
     }
 }

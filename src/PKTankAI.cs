@@ -500,8 +500,7 @@ public class PKTankAI : ListedMonoBehaviour<PKTankAI>
 
         // Snaps to the nearest navmesh edge. If none is found, the result falls back to the
         // center.
-        bool finded = NavMesh.FindClosestEdge(point, out hit, NavMesh.AllAreas);
-        if (!finded)
+        if (!NavMesh.FindClosestEdge(point, out hit, NavMesh.AllAreas))
         {
             result = center;
             return;

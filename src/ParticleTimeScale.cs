@@ -19,10 +19,10 @@ public class ParticleTimeScale : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float _tmpTime = Time.realtimeSinceStartup - (float)lastTime;
+		float elapsed = Time.realtimeSinceStartup - (float)lastTime;
 		for(int i=0; i<particleList.Length; i++)
 		{
-			particleList[i].Simulate(_tmpTime,true,false);
+			particleList[i].Simulate(elapsed,true,false);
 		}
 		lastTime = Time.realtimeSinceStartup;
 	}

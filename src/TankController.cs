@@ -126,8 +126,8 @@ public class TankController : ListedMonoBehaviour<TankController>
 
     Vector3 GetAimPoint()
     {
-        Vector3 p = mortarAim.aimMark.transform.position;
-        return new Vector3(p.x, transform.position.y, p.z);
+        Vector3 markPosition = mortarAim.aimMark.transform.position;
+        return new Vector3(markPosition.x, transform.position.y, markPosition.z);
     }
 
     public void AddDamage(float power, BaseBullet bullet, bool hideScreenEffect)
@@ -219,9 +219,9 @@ public class TankController : ListedMonoBehaviour<TankController>
         lifeBar.gameObject.SetActive(true);
         life = maxLife;
         cannon.CleanBullet();
-        Transform p = PKStartPoint.Instance.GetRandomPoint();
-        transform.position = p.position;
-        transform.rotation = p.rotation;
+        Transform startPoint = PKStartPoint.Instance.GetRandomPoint();
+        transform.position = startPoint.position;
+        transform.rotation = startPoint.rotation;
         cannonSet.AddStartShield();
     }
 
