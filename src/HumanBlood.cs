@@ -7,20 +7,20 @@ public class HumanBlood : MonoBehaviour {
 	public float scale = -1f;
 	float alpha = 1f;
 
-	public static void Create(Vector3 p,bool isFast = false)
+	public static void Create(Vector3 position,bool isFast = false)
 	{
-		GameObject player = Instantiate(Resources.Load("Prefabs/HumanBlood")) as GameObject;
-		player.transform.position = p;
-		player.transform.Rotate(0f, Random.Range(0f, 360f), 0f);
-		player.transform.localScale = Vector3.zero;
-		HumanBlood spider = player.GetComponent<HumanBlood>();
-		spider.scale = 0.5f;
+		GameObject bloodObj = Instantiate(Resources.Load("Prefabs/HumanBlood")) as GameObject;
+		bloodObj.transform.position = position;
+		bloodObj.transform.Rotate(0f, Random.Range(0f, 360f), 0f);
+		bloodObj.transform.localScale = Vector3.zero;
+		HumanBlood blood = bloodObj.GetComponent<HumanBlood>();
+		blood.scale = 0.5f;
 	}
 
 	void Start()
 	{
-		int c = Random.Range(0, list.Length);
-		sprite.sprite = list[c];
+		int spriteIndex = Random.Range(0, list.Length);
+		sprite.sprite = list[spriteIndex];
 
 		Destroy(gameObject,10f);
 	}
@@ -33,9 +33,9 @@ public class HumanBlood : MonoBehaviour {
 			scale = 1f;
 			alpha -= 0.25f * Time.deltaTime;
 		}
-		float _tmp = scale;
-		if(_tmp < 0) _tmp = 0;
-		transform.localScale = Vector3.one * _tmp;
+		float shownScale = scale;
+		if(shownScale < 0) shownScale = 0;
+		transform.localScale = Vector3.one * shownScale;
 		sprite.color = new Color(1f,1f,1f,alpha);
 	}
 }

@@ -23,8 +23,8 @@ public static class LevelManager
 		string[] lines = Resources.Load ("Data/Level").ToString ().Trim ().Split ('\n');
 		int[][] data = new int[lines.Length][];
 		for (int i = 1; i < lines.Length; i++) {
-			string[] d = lines [i].Trim ().Split (';');
-			data [int.Parse (d [0])] = new int[] { int.Parse (d [1]), int.Parse (d [2]), int.Parse (d [3]) };
+			string[] fields = lines [i].Trim ().Split (';');
+			data [int.Parse (fields [0])] = new int[] { int.Parse (fields [1]), int.Parse (fields [2]), int.Parse (fields [3]) };
 		}
 		return data;
 	}

@@ -23,7 +23,7 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 
 	public static int GetGoalPointCount()
 	{
-		int _tmp = 0;
+		int count = 0;
 		for(int i=0; i<All.Count; i++)
 		{
 			PlayerEngineerPoint _point = All[i];
@@ -31,11 +31,11 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 			{
 				if(_point.targetList[a])
 				{
-					_tmp++;
+					count++;
 				}
 			}
 		}
-		return _tmp ;
+		return count;
 	}
 
 	public static bool IsLevelEngineerFinish()
@@ -89,9 +89,9 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 			hostageBar.transform.position = HealthBar.WorldToUI(transform.position + new Vector3(0,0f,0f));
 			if(playerIn)
 			{
-				float _tmp = keepTime / needTime;
-				if(_tmp >= 1f) _tmp = 1f;
-				hostageBar.bar.fillAmount = _tmp;
+				float progress = keepTime / needTime;
+				if(progress >= 1f) progress = 1f;
+				hostageBar.bar.fillAmount = progress;
 
 				if(!finishEngineer)
 				{
@@ -110,23 +110,23 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 
 		if(!allFinish)
 		{
-			bool _tmpBoo = true;
+			bool allEngineersDone = true;
 			for(int i=0; i<targetList.Length; i++)
 			{
 				if(targetList[i].engineer)
 				{
 					if(!targetList[i].engineer.allFinish || !targetList[i].engineer.isLive)
 					{
-						_tmpBoo = false;
+						allEngineersDone = false;
 					}
 				}
 				else
 				{
-					_tmpBoo = false;
+					allEngineersDone = false;
 				}
 			}
 
-			if(_tmpBoo)
+			if(allEngineersDone)
 			{
 				allFinish = true;
 				HelicopterCome();
@@ -158,8 +158,8 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 			{
 				GameObject clone = (GameObject)Instantiate(engineerClone);
 				clone.transform.position = TankController.All[0].transform.position;
-				Vector3 _p = new Vector3(targetList[i].transform.position.x,clone.transform.position.y,targetList[i].transform.position.z);
-				clone.transform.LookAt(_p);
+				Vector3 lookPos = new Vector3(targetList[i].transform.position.x,clone.transform.position.y,targetList[i].transform.position.z);
+				clone.transform.LookAt(lookPos);
 
 				EngineerController _engineer = clone.GetComponent<EngineerController>();
 				targetList[i].engineer = _engineer;
@@ -203,10 +203,10 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 			GameTargetCamera.winCamera = targetCamera;
 		}
 
-		bool _boo = GameCanvasManager.Instance.gamePlay.CheckGameOver();
+		bool isGameOver = GameCanvasManager.Instance.gamePlay.CheckGameOver();
 		
 		float _backTime = 0f;
-		if(_boo)
+		if(isGameOver)
 		{
 			_backTime = 3.5f;
 		}

@@ -4,10 +4,10 @@ public class RagdollBomb : MonoBehaviour {
 
 	public GameObject ragdollClone;
 
-	public static void Create(Vector3 p)
+	public static void Create(Vector3 position)
 	{
-		GameObject player = Instantiate(Resources.Load("Prefabs/RagdollBomb")) as GameObject;
-		player.transform.position = p;
+		GameObject bomb = Instantiate(Resources.Load("Prefabs/RagdollBomb")) as GameObject;
+		bomb.transform.position = position;
 	}
 
 	// Use this for initialization
@@ -18,12 +18,12 @@ public class RagdollBomb : MonoBehaviour {
 			clone.transform.position = transform.position + new Vector3(Random.Range(-1f,1f),0.8f,Random.Range(-1f,1f));
 			clone.transform.eulerAngles = Random.insideUnitSphere * 360f;
 
-			Rigidbody[] _list = clone.GetComponentsInChildren<Rigidbody>();
-			for(int a=0; a<_list.Length; a++)
+			Rigidbody[] bodies = clone.GetComponentsInChildren<Rigidbody>();
+			for(int a=0; a<bodies.Length; a++)
 			{
-				if(_list[a].name == "Bip001 Pelvis")
+				if(bodies[a].name == "Bip001 Pelvis")
 				{
-					_list[a].AddForce(((clone.transform.position - transform.position).normalized
+					bodies[a].AddForce(((clone.transform.position - transform.position).normalized
 					                  + new Vector3(0,2,0)) * 2500);
 				}
 			}

@@ -25,10 +25,10 @@ public class TargetPathAI : MonoBehaviour {
 			}
 		}
 
-		SphereCollider[] _list = gameObject.GetComponentsInChildren<SphereCollider>();
-		for(int i=0; i<_list.Length; i++)
+		SphereCollider[] colliders = gameObject.GetComponentsInChildren<SphereCollider>();
+		for(int i=0; i<colliders.Length; i++)
 		{
-			Destroy(_list[i].gameObject);
+			Destroy(colliders[i].gameObject);
 		}
 	}
 
