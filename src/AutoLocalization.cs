@@ -52,16 +52,16 @@ public class AutoLocalization : ListedMonoBehaviour<AutoLocalization>
 	public static void ResetKey(Text text, string newKey)
 	{
 		// Texts without this component are silently ignored.
-		AutoLocalization component = text.GetComponent<AutoLocalization>();
-		if (component == null)
+		AutoLocalization autoLocalization = text.GetComponent<AutoLocalization>();
+		if (autoLocalization == null)
 		{
 			return;
 		}
-		if (component.text == null)
+		if (autoLocalization.text == null)
 		{
-			component.text = text;
+			autoLocalization.text = text;
 		}
-		component.key = newKey;
-		component.Reflash();
+		autoLocalization.key = newKey;
+		autoLocalization.Reflash();
 	}
 }

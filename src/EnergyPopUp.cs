@@ -3,8 +3,8 @@ using UnityEngine;
 public class EnergyPopUp : MonoBehaviour {
 	public UILabel timeLabel;
 	public static void Create(){
-		GameObject obj = Resources.Load ("Prefabs/UI/EnergyPopUp") as GameObject;
-		GameObject popUp = NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, obj);
+		GameObject prefab = Resources.Load ("Prefabs/UI/EnergyPopUp") as GameObject;
+		GameObject popUp = NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
 	}
 	// Use this for initialization
 	void Start () {

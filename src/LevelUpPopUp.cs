@@ -9,10 +9,10 @@ public class LevelUpPopUp : MonoBehaviour
 
 	public static void Create (int level)
 	{
-		GameObject add = Resources.Load ("Prefabs/UI/LevelUpPopUp") as GameObject;
-		GameObject ins = NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, add);
+		GameObject prefab = Resources.Load ("Prefabs/UI/LevelUpPopUp") as GameObject;
+		GameObject popUpObj = NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
 		
-		LevelUpPopUp pop = ins.GetComponent<LevelUpPopUp> ();
+		LevelUpPopUp pop = popUpObj.GetComponent<LevelUpPopUp> ();
 		pop.upLevelLabel.text = string.Empty + level;
 		if (SoundManager.CanPlay ()) {
 			SoundManager.Play (SoundManager.Instance.PlayerLevelUp);
@@ -27,12 +27,12 @@ public class LevelUpPopUp : MonoBehaviour
 	{
 		PlayerManager.Diamond += 2;
 		for (int i = 0; i < 2; i++) {
-			int add = BoxManager.GetBluePrintID ();
+			int bluePrintID = BoxManager.GetBluePrintID ();
 			// Until the tutorial is over, both blueprints are forced to type 0.
 			if (!TeachPanel.IsTeachOver) {
-				add = 0;
+				bluePrintID = 0;
 			}
-			BluePointManager.AddBluePrintCount ((BluePointManager.BlueType)(add), 1);
+			BluePointManager.AddBluePrintCount ((BluePointManager.BlueType)(bluePrintID), 1);
 		}
 		EnergyManager.EnergyFull ();
 		SingletonMonoBehaviour<NewUIManager>.Instance.teachPanel.CheckPlayerLevelUp (cancleButton);

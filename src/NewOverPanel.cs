@@ -78,9 +78,9 @@ public class NewOverPanel : MonoBehaviour {
 		int currentLevel = PlayerManager.LevelSelect;
 
 		float per = BluePointManager.GetMoneyAddPer ();
-		string temp = string.Format (Localization.Get ("(加成+{0}%)"), (int)per);
-		addMoneyLabel.text = temp;
-		winAddMoneyLabel.text = temp;
+		string bonusText = string.Format (Localization.Get ("(加成+{0}%)"), (int)per);
+		addMoneyLabel.text = bonusText;
+		winAddMoneyLabel.text = bonusText;
 
 		int money = PlayerManager.levelMoney;
 		int addMoney = (int)(per * 0.01f * money);

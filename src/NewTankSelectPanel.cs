@@ -94,11 +94,11 @@ public class NewTankSelectPanel : MonoBehaviour
     {
         // The equipped tank ID doubles as the grid child index, so the grid order must match tank
         // IDs.
-        int temp = PlayerManager.TankID;
-        centerOnChild.CenterOn(grid.GetChildList()[temp]);
-        lastButton = grid.GetChildList()[temp].GetComponent<NewSelectTankButton>();
+        int tankID = PlayerManager.TankID;
+        centerOnChild.CenterOn(grid.GetChildList()[tankID]);
+        lastButton = grid.GetChildList()[tankID].GetComponent<NewSelectTankButton>();
 
-        ReflashUI(temp);
+        ReflashUI(tankID);
         // Subscribed only after the first CenterOn, so the initial centring does not go through
         // OnCenter.
         centerOnChild.onCenter += OnCenter;
@@ -106,14 +106,14 @@ public class NewTankSelectPanel : MonoBehaviour
     
     private void OnCenter(GameObject obj)
     {
-        NewSelectTankButton tempButton = obj.GetComponent<NewSelectTankButton>();
+        NewSelectTankButton tankButton = obj.GetComponent<NewSelectTankButton>();
 
         // Skips a recentre on the same button, so the refresh and the click sound do not repeat.
-        if (tempButton && (tempButton != lastButton))
+        if (tankButton && (tankButton != lastButton))
         {
-            tempButton.TouchButton();
+            tankButton.TouchButton();
 
-            lastButton = tempButton;
+            lastButton = tankButton;
         }
     }
 
@@ -233,13 +233,13 @@ public class NewTankSelectPanel : MonoBehaviour
 
         // The fifth bar always compares level 0 values, whatever has been upgraded.
         int partID = 4;
-        int valueLevel1 = 0;
-        float value1 = DataReader.Instance.GetUpGradeValue(tankID, partID, valueLevel1, TankUpGradeBarUnit.ValueType.Value);
+        int fifthLevel = 0;
+        float fifthValue = DataReader.Instance.GetUpGradeValue(tankID, partID, fifthLevel, TankUpGradeBarUnit.ValueType.Value);
 
-        int mainLevel1 = 0;
-        float mainValue1 = DataReader.Instance.GetUpGradeValue(mainID, partID, mainLevel1, TankUpGradeBarUnit.ValueType.Value);
+        int mainFifthLevel = 0;
+        float mainFifthValue = DataReader.Instance.GetUpGradeValue(mainID, partID, mainFifthLevel, TankUpGradeBarUnit.ValueType.Value);
 
-        barUnitArr[partID].SetBar(mainValue1, value1);
+        barUnitArr[partID].SetBar(mainFifthValue, fifthValue);
 
         scoreLabel.text = Localization.Get("火力值:") + barMax;
         maxScoreLabel.text = Localization.Get("满级火力值:") + barMaxMax;

@@ -52,9 +52,9 @@ public class NewUIManager : SingletonMonoBehaviour<NewUIManager> {
     /// </summary>
     public static void CreateGameTest() {
         if (!isHave) {
-            GameObject data = Instantiate(Resources.Load("Prefabs/UI/MenuUIRoot")) as GameObject;
-            NewUIManager newuimana = data.GetComponent<NewUIManager>();
-            newuimana.isInGame = true;
+            GameObject menuRoot = Instantiate(Resources.Load("Prefabs/UI/MenuUIRoot")) as GameObject;
+            NewUIManager uiManager = menuRoot.GetComponent<NewUIManager>();
+            uiManager.isInGame = true;
         }
     }
 

@@ -38,7 +38,7 @@ public class RankingPanel : MonoBehaviour {
 		// row, so each later row shows the rival one row above its own number, and the 50th rival
 		// drops off.
 		int plus = 0;
-		int sameCount = 0;
+		int myRank = 0;
 		for (int i = 0; i < 50; i++) {
 			GameObject obj = GameObject.Instantiate(titleUnit.gameObject);
 			obj.transform.parent = rankGrid.transform;
@@ -57,7 +57,7 @@ public class RankingPanel : MonoBehaviour {
 				plus = -1;
 				unit.SetColor(Color.yellow);
 				// Stays 0 when the player is not in the top 50.
-				sameCount = i + 1;
+				myRank = i + 1;
 			} else {
 				unit.nameLabel.text = PKDataReader.GetName(mode, i + plus);
 				unit.scoreLabel.text = "" + targetScore;
@@ -71,10 +71,10 @@ public class RankingPanel : MonoBehaviour {
 		myUnit.SetColor(Color.yellow);
 		myUnit.nameLabel.text = GameManager.GetPlayerName();
 		myUnit.scoreLabel.text = "" + score;
-		myUnit.noLabel.text = "" + sameCount;
+		myUnit.noLabel.text = "" + myRank;
 		// The estimate is used only outside the list with a nonzero score. A score of 0 overrides
 		// both labels below.
-		if (sameCount == 0 && score > 0) {
+		if (myRank == 0 && score > 0) {
 			myUnit.noLabel.text = "" + this.GetNO(score, mode);
 		}
 		if (score == 0) {

@@ -13,9 +13,9 @@ public class ScoreWarnPopUp : MonoBehaviour {
     /// AddChild returns.
     /// </summary>
     public static void Create(int _selectLevel, int score) {
-        GameObject data = Resources.Load("Prefabs/UI/ScoreWarnPopUp") as GameObject;
+        GameObject prefab = Resources.Load("Prefabs/UI/ScoreWarnPopUp") as GameObject;
         // Parented under the UI root so NGUI applies the root's scale and layer.
-        GameObject mydata = NGUITools.AddChild(SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, data);
+        NGUITools.AddChild(SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
         selectLevel = _selectLevel;
         needScore = score;
     }

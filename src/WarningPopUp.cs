@@ -11,8 +11,8 @@ public class WarningPopUp : MonoBehaviour {
 		{
 				GameObject prefab = (GameObject)Resources.Load("Prefabs/UI/WarningPopUp");
 				GameObject go = NGUITools.AddChild(SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
-				WarningPopUp component = go.GetComponent<WarningPopUp>();
-				component.textLabel.text = text;
+				WarningPopUp popUp = go.GetComponent<WarningPopUp>();
+				popUp.textLabel.text = text;
 
 		}
 
