@@ -126,7 +126,7 @@ public class CannonSet : MonoBehaviour {
 						if(landMindTime>=0.5f)
 						{
 								landMindTime=0;
-								GameObject landMindObject=(GameObject)Instantiate(landMindPrefab);
+								GameObject landMindObject=Instantiate(landMindPrefab);
 								landMindObject.transform.position=transform.root.position;
 								PKLandMind landMind=landMindObject.GetComponent<PKLandMind>();
 								landMind.shootParent=transform.root;

@@ -41,7 +41,7 @@ public class EXManager : SingletonMonoBehaviour<EXManager>
 		NavMeshHit hit;
 		if (NavMesh.SamplePosition(position, out hit, 0.1f, NavMesh.AllAreas))
         {
-			GameObject point = Instantiate(pointPrefab) as GameObject;
+			GameObject point = Instantiate(pointPrefab);
         	point.transform.position = hit.position;
 			point.transform.parent = transform;
 			EXPoint ep = point.GetComponent<EXPoint>();
@@ -75,7 +75,7 @@ public class EXManager : SingletonMonoBehaviour<EXManager>
 	{
 		for (int i = 0; i < count; i ++)
 		{
-			GameObject crown = Instantiate(crownPrefab) as GameObject;
+			GameObject crown = Instantiate(crownPrefab);
         	crown.transform.position = position+new Vector3(Random.Range(-1f,1f),0,Random.Range(-1f,1f));
 		}
 	}

@@ -38,15 +38,15 @@ public class EXPoint : ListedMonoBehaviour<EXPoint>
 		{
 			if (type == EXTools.EXType.EX)
 			{
-				exTools = Instantiate(exPrefab) as GameObject;
+				exTools = Instantiate(exPrefab);
 			}
 			if (type == EXTools.EXType.Health)
 			{
-				exTools = Instantiate(healthPrefab) as GameObject;
+				exTools = Instantiate(healthPrefab);
 			}
 			if (type == EXTools.EXType.Crown)
 			{
-				exTools = Instantiate(crownPrefab) as GameObject;
+				exTools = Instantiate(crownPrefab);
 			}
 			exTools.transform.parent = transform;
 			exTools.transform.localPosition = Vector3.zero;

@@ -90,8 +90,7 @@ public class EnergyManager : MonoBehaviour {
 	private static string TimeKey = "EnergyNextAddTime";
 	public static void SetNextAddTime(int lastTime)
 	{
-		int currentTime = GetCurrentSec();
-		int nextTime = lastTime += energyNextSec;
+		int nextTime = lastTime + energyNextSec;
 		PlayerPrefs.SetInt( TimeKey , nextTime );
 	}
 	

@@ -4,7 +4,7 @@ public class EnergyPopUp : MonoBehaviour {
 	public UILabel timeLabel;
 	public static void Create(){
 		GameObject prefab = Resources.Load ("Prefabs/UI/EnergyPopUp") as GameObject;
-		GameObject popUp = NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
+		NGUITools.AddChild (SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
 	}
 	// Use this for initialization
 	void Start () {

@@ -31,7 +31,7 @@ public class GameBeginCamera : SingletonMonoBehaviour<GameBeginCamera> {
             int goalCount = PlayerEngineerPoint.GetGoalPointCount();
 
             for (int i = 0; i < goalCount; i++) {
-                GameObject obj = Instantiate(engineerClone) as GameObject;
+                GameObject obj = Instantiate(engineerClone);
                 // Each engineer spawns 3 to 5 units in front of the tank and up to 1 unit to
                 // either side, then faces the tank horizontally.
                 obj.transform.position = TankController.All[0].transform.TransformPoint(UnityEngine.Random.Range(-1f, 1f), 0, UnityEngine.Random.Range(3f, 5f));

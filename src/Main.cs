@@ -7,7 +7,7 @@ public class Main : MonoBehaviour {
 		// isHave is only set in Start, so it turns true a frame after instantiation.
 		if ( ! isHave )
 		{
-			GameObject main = Instantiate( Resources.Load("Prefabs/Main" ) ) as GameObject;
+			Instantiate( Resources.Load("Prefabs/Main" ) );
 		}
 	}
 	static public bool isHave = false;

@@ -23,7 +23,7 @@ public class NewLevelPanel : MonoBehaviour {
         }
 
 		for (int i = 0; i < 18; i++) {
-			GameObject tCloneButton = GameObject.Instantiate(levelButtonClone) as GameObject;
+			GameObject tCloneButton = GameObject.Instantiate(levelButtonClone);
 			tCloneButton.transform.parent = grid.transform;
 			tCloneButton.transform.localScale = Vector3.one;
 			NewLevelButton newLevelButton = tCloneButton.GetComponent<NewLevelButton>();

@@ -383,7 +383,6 @@ public class NewTankUpGradePanel : MonoBehaviour
     public bool IsAnyPartWait()
     {
         selectTankID = PlayerManager.TankID;
-        bool isWait = false;
         for (int i = 0; i < 4; i++)
         {
             int level = PlayerManager.GetTankPartLevel(selectTankID, i);

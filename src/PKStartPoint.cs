@@ -50,7 +50,7 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
             }
             index = UnityEngine.Random.Range(0, startList.Count);
             GameObject point = startList[index];
-            GameObject me = Instantiate(enemyList[i], point.transform.position, point.transform.rotation) as GameObject;
+            Instantiate(enemyList[i], point.transform.position, point.transform.rotation);
 
             startList.Remove(point);
             usedList.Add(point);
@@ -98,7 +98,7 @@ public class PKStartPoint : SingletonMonoBehaviour<PKStartPoint>
         int enemyIndex = UnityEngine.Random.Range(0, enemyList.Length);
         if (p)
         {
-            GameObject me = Instantiate(enemyList[enemyIndex], p.transform.position,p.transform.rotation) as GameObject;
+            Instantiate(enemyList[enemyIndex], p.transform.position,p.transform.rotation);
         }
         
     }

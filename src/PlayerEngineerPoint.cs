@@ -156,7 +156,7 @@ public class PlayerEngineerPoint : ListedMonoBehaviour<PlayerEngineerPoint> {
 		{
 			if(targetList[i].engineer == null && !targetList[i].haveCreate)
 			{
-				GameObject clone = (GameObject)Instantiate(engineerClone);
+				GameObject clone = Instantiate(engineerClone);
 				clone.transform.position = TankController.All[0].transform.position;
 				Vector3 lookPos = new Vector3(targetList[i].transform.position.x,clone.transform.position.y,targetList[i].transform.position.z);
 				clone.transform.LookAt(lookPos);

@@ -14,7 +14,7 @@ public class RagdollBomb : MonoBehaviour {
 	void Start () {
 		for(int i=0; i<5; i++)
 		{
-			GameObject clone = (GameObject)Instantiate(ragdollClone);
+			GameObject clone = Instantiate(ragdollClone);
 			clone.transform.position = transform.position + new Vector3(Random.Range(-1f,1f),0.8f,Random.Range(-1f,1f));
 			clone.transform.eulerAngles = Random.insideUnitSphere * 360f;
 

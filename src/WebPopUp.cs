@@ -28,7 +28,7 @@ public class WebPopUp : MonoBehaviour {
 						return;
 				}
 				GameObject prefab = (GameObject)Resources.Load("Prefabs/UI/WebPopUp");
-				GameObject go = NGUITools.AddChild(SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
+				NGUITools.AddChild(SingletonMonoBehaviour<NewUIManager>.Instance.uiRoot.gameObject, prefab);
 				haveShow=true;
 		}
 

@@ -143,7 +143,7 @@ public static class NGUITools
     /// <summary>Instantiates prefab under parent with a reset local transform and the parent's layer.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         Transform t = go.transform;
         t.parent = parent.transform;
         t.localPosition = Vector3.zero;
