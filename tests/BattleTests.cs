@@ -1,4 +1,4 @@
-// The battle jobs B1..B7 as a player runs them: PK rounds and a level entered from the menu,
+// The battle jobs as a player runs them: PK rounds and a level entered from the menu,
 // contacts delivered as the physics engine would; then the rules the battles rest on.
 using System.Linq;
 using UnityEngine;
@@ -71,7 +71,7 @@ public class BattleTests : WorldTest
     static PKTankAI PlainOpponent() { return PKTankAI.All.First(t => t.cannonSet.GetArmorScale() == 1 && t.cannonSet.byHitAddHealthRate == 0); }
 
     [Fact]
-    public void B1_OpponentsStartApartChaseFireAndAreToppedUp()
+    public void OpponentsStartApartChaseFireAndAreToppedUp()
     {
         PlayerPrefs.SetInt("ModelScoreTimeMode", 30);
         StartGame();
@@ -107,7 +107,7 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
-    public void B2_PlayerFiresOneShellAReloadAndTheStartShieldStopsThreeShells()
+    public void PlayerFiresOneShellAReloadAndTheStartShieldStopsThreeShells()
     {
         StartPK("TimePKButton");
         Fire("PKScene", 0.5f);
@@ -130,7 +130,7 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
-    public void B3_PickupsLevelThePlayerUpAndEachLevelOffersASkill()
+    public void PickupsLevelThePlayerUpAndEachLevelOffersASkill()
     {
         StartPK("TimePKButton");
         Assert.True(Shown(Canvas + "PKSkillPane"));
@@ -145,7 +145,7 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
-    public void B4_CrownsAndHealthArePickedUpAndADeadPlayerDropsHalfItsCrowns()
+    public void CrownsAndHealthArePickedUpAndADeadPlayerDropsHalfItsCrowns()
     {
         StartPK("CrownPKButton");
         Collect(EXTools.EXType.Crown, 3, Player);
@@ -163,7 +163,7 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
-    public void B5_RoundEndShowsTheResultsPaysByRankAndKeepsTheBestScore()
+    public void RoundEndShowsTheResultsPaysByRankAndKeepsTheBestScore()
     {
         StartPK("TimePKButton");
         int money = PlayerManager.Money;
@@ -208,7 +208,7 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
-    public void B6_DeathPanelNamesTheKillerCountsDownAndThePlayerRevives()
+    public void DeathPanelNamesTheKillerCountsDownAndThePlayerRevives()
     {
         StartGame();
         Tap(Menu + "TankShowPanel/TimePKButton", "TimePKButton");
@@ -236,7 +236,7 @@ public class BattleTests : WorldTest
     }
 
     [Fact]
-    public void B7_DestroyingEveryEnemyWinsTheLevel()
+    public void DestroyingEveryEnemyWinsTheLevel()
     {
         StartLevel();
         Assert.Equal("消灭所有敌人", UIText(Level + "/Canvas/MissionPanel/MissionText"));

@@ -1,4 +1,4 @@
-// The menu jobs M1..M20 as a player runs them from the host's start, then the rules they rest on:
+// The menu jobs as a player runs them from the host's start, then the rules they rest on:
 // shortages, daily limits, cooldowns, locked levels and one part upgrade at a time.
 using System;
 using System.Linq;
@@ -27,7 +27,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M1_MenuOpensOnTheTankShowPageWithTheEquippedTankAndTopMenu()
+    public void MenuOpensOnTheTankShowPageWithTheEquippedTankAndTopMenu()
     {
         PlayerManager.TankID = 2;
         PlayerManager.PlayerEX = 100;
@@ -41,7 +41,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M2_ButtonsOpenTheirPanelsBackStepsBackEscapeAsksToQuit()
+    public void ButtonsOpenTheirPanelsBackStepsBackEscapeAsksToQuit()
     {
         StartGame();
         foreach (var (button, panel, back) in new[] { ("TankSelectButton", "TankSelectPanel", "TankShowPanel"),
@@ -68,7 +68,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M3_CentredTankShowsItsInfoAndIsBoughtOrUsed()
+    public void CentredTankShowsItsInfoAndIsBoughtOrUsed()
     {
         StartGame();
         Tap(Show, "TankSelectButton");
@@ -95,7 +95,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M4_PartUpgradeWaitsThenIsCollectedOrSkippedWithDiamonds()
+    public void PartUpgradeWaitsThenIsCollectedOrSkippedWithDiamonds()
     {
         StartGame();
         Vector3 home = Camera.main.transform.position;
@@ -126,7 +126,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M5_BlueprintShowsItsLevelAndIsUnlockedWithCards()
+    public void BlueprintShowsItsLevelAndIsUnlockedWithCards()
     {
         PlayerPrefs.SetInt("BlueCountMoney", 5);
         StartGame();
@@ -146,7 +146,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M6_BoxesDropShakeOpenAndCreditTheirCards()
+    public void BoxesDropShakeOpenAndCreditTheirCards()
     {
         StartGame();
         OpenBlueprintShop();
@@ -169,7 +169,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M7_ShopTabsPacksFreeVideoAndFakeShop()
+    public void ShopTabsPacksFreeVideoAndFakeShop()
     {
         StartGame();
         Tap(Root + "TopMenu", "ShopButton");
@@ -195,7 +195,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M8_FuelRefillsByTimeAndFromThePopUp()
+    public void FuelRefillsByTimeAndFromThePopUp()
     {
         PlayerPrefs.SetInt("GameEnergy", 3);
         PlayerPrefs.SetInt("EnergyNextAddTime", Now + 295);
@@ -222,7 +222,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M9_DailyGiftPaysOncePerDayThroughTheWeek()
+    public void DailyGiftPaysOncePerDayThroughTheWeek()
     {
         StartGame();
         Tap(Show, "DayGiftButton");
@@ -242,7 +242,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M10_FinishedDailyMissionPays200Once()
+    public void FinishedDailyMissionPays200Once()
     {
         StartGame();
         DayMissionManager.AddTodayMissionCount(DayMissionManager.GetTodayMissionType(0), DayMissionManager.GetTodayMissionNeedCount(0));
@@ -256,7 +256,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M11_LevelPagesOpenTheReachedLevelsAndWarnOfLowFirepower()
+    public void LevelPagesOpenTheReachedLevelsAndWarnOfLowFirepower()
     {
         PlayerManager.LevelPassed = 2;
         StartGame();
@@ -276,7 +276,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M12_RankingPlacesThePlayerByScoreInEachMode()
+    public void RankingPlacesThePlayerByScoreInEachMode()
     {
         PlayerPrefs.SetInt("ModelScoreTimeMode", 57);
         StartGame();
@@ -297,7 +297,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M13_EndlessOpensAtATimeBestOf30AndEntersABattleScene()
+    public void EndlessOpensAtATimeBestOf30AndEntersABattleScene()
     {
         StartGame();
         Tap(Show + "/EndlessPKButton", "EndlessPKButton");
@@ -311,7 +311,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M14_PlayerNameIsKeptAndAnEmptyEntryRestoresIt()
+    public void PlayerNameIsKeptAndAnEmptyEntryRestoresIt()
     {
         StartGame();
         UILabel name = Find<UILabel>(Show + "/NameInput/Label");
@@ -324,7 +324,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M15_OldShopMarksPricesAndBuysThroughTheConfirmPopUp()
+    public void OldShopMarksPricesAndBuysThroughTheConfirmPopUp()
     {
         StartGame();
         PlayerManager.Money = 8000;
@@ -347,7 +347,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M16_WonLevelPaysLevelsUpAndNextOpensTheLevelList()
+    public void WonLevelPaysLevelsUpAndNextOpensTheLevelList()
     {
         PlayerManager.PlayerEX = 80;
         StartGame();
@@ -395,7 +395,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M17_StoreRequestWaitsAndOnlyABoughtProductCredits()
+    public void StoreRequestWaitsAndOnlyABoughtProductCredits()
     {
         StartGame();
         Assert.Contains("product2", IOSInAppPurchaseManager.instance.productIds);
@@ -412,7 +412,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M18_InterstitialAfterALevelAndNotOnReturnWhileConfigSaysNo()
+    public void InterstitialAfterALevelAndNotOnReturnWhileConfigSaysNo()
     {
         StartGame();
         AdManager ads = AdManager.Instance;
@@ -428,7 +428,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M19_WebPopUpOnceAndReviewModeButtons()
+    public void WebPopUpOnceAndReviewModeButtons()
     {
         StartGame();
         Assert.Equal("前往", Text(Root + "WebPopUp(Clone)/URLButton/Label"));
@@ -451,7 +451,7 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void M20_TutorialHiddenLayoutFittedDebugButtonsAndSamplesRun()
+    public void TutorialHiddenLayoutFittedDebugButtonsAndSamplesRun()
     {
         StartGame();
         Assert.Equal((284f, 284), (Find<UIGrid>(Show + "/Buttons").cellWidth, Find<UISprite>(Show + "/Buttons/TankSelectButton").width));
