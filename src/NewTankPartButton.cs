@@ -67,7 +67,7 @@ public class NewTankPartButton : MonoBehaviour {
 			return MarkType.WaitGet;
 		}
 
-		if (partLevel >= 5) {
+		if (partLevel >= TankUpGradeBarUnit.maxLevel) {
 			return MarkType.Hide;
 		}
 
